@@ -106,12 +106,12 @@ namespace SYDALIX.CIP
             CIPPrinciple cip = (CIPPrinciple)this.Page.User;
 
             //Check to see if the user has any 'admin' privileges'
-            isUserAdmin = cip.HasPermission(CIPPermission.UserAdministration);
-            isRoleAdmin = cip.HasPermission(CIPPermission.RoleAdministration);
-            isRuleAdmin = cip.HasPermission(CIPPermission.RuleAdministration);
-            isLicenseAdmin = cip.HasPermission(CIPPermission.LicenseAdministration);
-            isPreferenceAdmin = cip.HasPermission(CIPPermission.PreferenceAdministration) || cip.HasPermission(CIPPermission.CommonEditor) || cip.HasPermission(CIPPermission.ExcelExportEditor);
-            isDistributorAdmin = cip.HasPermission(CIPPermission.EditDistributorAdminlist) || cip.HasPermission(CIPPermission.ViewDistributorAdminlist);
+            isUserAdmin = cip.HasPermission(CIPPermission.UserAdmin);
+            isRoleAdmin = cip.HasPermission(CIPPermission.DefineRoles);
+            isRuleAdmin = cip.HasPermission(CIPPermission.SetRules);
+            isLicenseAdmin = cip.HasPermission(CIPPermission.LoadLicense);
+            isPreferenceAdmin = cip.HasPermission(CIPPermission.IncrementPNFormat) || cip.HasPermission(CIPPermission.CustomizeUserEditableFields) || cip.HasPermission(CIPPermission.EmailNotification);
+            isDistributorAdmin = cip.HasPermission(CIPPermission.ConfigureDistributors) || cip.HasPermission(CIPPermission.SyncDistributorData);
 
             hasAdminAccess = isUserAdmin || isRoleAdmin || isRuleAdmin || isLicenseAdmin || isPreferenceAdmin || isDistributorAdmin;
         }

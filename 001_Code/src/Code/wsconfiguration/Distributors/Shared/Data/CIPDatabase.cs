@@ -2,7 +2,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Web;
-using Cip;
 
 
 namespace SYDALIX.CIP

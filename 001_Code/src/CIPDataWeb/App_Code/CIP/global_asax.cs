@@ -1,0 +1,1 @@
+namespace ASP { public class global_asax : SYDALIX.CIP.Global { } }

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace SYDALIX.CIP
+{
+    public class ManufacturerTableList : List<ManufacturerTable>
+    {
+    }
+}
