@@ -1,4 +1,5 @@
 using System;
+using System.Data.Odbc;
 
 namespace CIP.Tests
 {
@@ -11,6 +12,24 @@ namespace CIP.Tests
             {
                 return Environment.GetEnvironmentVariable("CIP_TEST_CONNECTION")
                     ?? "Driver={MariaDB Unicode};Server=127.0.0.1;Port=3306;Database=cip_test;User=cip;Password=cip;";
+            }
+        }
+
+        public static void Execute(string sql)
+        {
+            using (OdbcConnection connection = new OdbcConnection(ConnectionString))
+            {
+                connection.Open();
+                new OdbcCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
+
+        public static object Scalar(string sql)
+        {
+            using (OdbcConnection connection = new OdbcConnection(ConnectionString))
+            {
+                connection.Open();
+                return new OdbcCommand(sql, connection).ExecuteScalar();
             }
         }
     }

@@ -70,6 +70,12 @@ namespace SYDALIX.CIP
 			InitializeComponent();
 		}	
 		
+		public override void Init()
+		{
+			base.Init();
+			Application_Init(this);
+		}
+
 		protected void Application_Init(HttpApplication context)
 		{
 			RoleManagerModule roleManager = (RoleManagerModule)context.Modules["RoleManager"];

@@ -1,0 +1,1 @@
+<%@ Application Inherits="SYDALIX.CIP.Global" Language="C#" %>
