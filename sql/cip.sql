@@ -188,3 +188,17 @@ CREATE TABLE License (
   Expiration DATE NOT NULL,
   License VARCHAR(255) NOT NULL
 );
+
+-- Saved searches: personal ones under their user, global ones under UserName ''.  Query is the SearchQuery as XML.
+CREATE TABLE SavedSearches (
+  Name VARCHAR(100) NOT NULL,
+  UserName VARCHAR(100) NOT NULL,
+  Query TEXT NOT NULL,
+  PRIMARY KEY (Name, UserName)
+);
+
+CREATE TABLE UserDefaultSearches (
+  UserName VARCHAR(100) NOT NULL PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL,
+  IsGlobal BOOL NOT NULL
+);

@@ -1,5 +1,6 @@
 // Stand-in for AjaxControlToolkit, which no package registry serves: the two extenders the pages use,
-// called members only.  They render no script; ModalPopupExtender.Show() makes its popup control visible.
+// called members only.  They render no script; ModalPopupExtender.Show() makes its popup control visible for
+// that answer, and the popup is hidden again in the next one (a modal closes on its postback).
 using System.Web.UI;
 
 namespace AjaxControlToolkit
@@ -20,11 +21,23 @@ namespace AjaxControlToolkit
     {
         public string PopupControlID { get; set; }
 
+        private bool shown;
+
+        private Control Popup
+        {
+            get { return NamingContainer.FindControl(PopupControlID); }
+        }
+
         public void Show()
         {
-            Control popup = NamingContainer.FindControl(PopupControlID);
-            if (popup != null)
-                popup.Visible = true;
+            shown = true;
+            Popup.Visible = true;
+        }
+
+        protected override void OnPreRender(System.EventArgs e)
+        {
+            base.OnPreRender(e);
+            Popup.Visible = shown;
         }
     }
 }

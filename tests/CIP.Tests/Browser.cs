@@ -126,6 +126,15 @@ namespace CIP.Tests
             return Send("POST", page.Url, body, "application/x-www-form-urlencoded");
         }
 
+        /// <summary>Raises a postback event (a link, a sortable header, an auto-postback list), with some fields filled in.</summary>
+        public Page PostBack(Page page, string target, params string[] fieldsAndValues)
+        {
+            var changes = new Dictionary<string, string> { { "__EVENTTARGET", target }, { "__EVENTARGUMENT", "" } };
+            for (int i = 0; i < fieldsAndValues.Length; i += 2)
+                changes[fieldsAndValues[i]] = fieldsAndValues[i + 1];
+            return Post(page, changes);
+        }
+
         /// <summary>Clicks a submit button, with some fields filled in.</summary>
         public Page Click(Page page, string button, params string[] fieldsAndValues)
         {

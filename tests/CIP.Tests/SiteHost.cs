@@ -38,6 +38,12 @@ namespace CIP.Tests
             return FormsAuthentication.FormsCookieName + "=" + FormsAuthentication.Encrypt(ticket);
         }
 
+        /// <summary>Makes the site read its configuration again, as a preferences change does.</summary>
+        public void UnloadConfiguration()
+        {
+            SYDALIX.CIP.CIPConfiguration.Unload();
+        }
+
         public bool ValidateUser(string user, string password)
         {
             return Membership.ValidateUser(user, password);

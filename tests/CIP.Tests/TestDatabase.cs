@@ -1,6 +1,9 @@
 using System;
 using System.Data.Odbc;
 
+// The tests share one in-process site and one database: they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CIP.Tests
 {
     /// <summary>The test database that scripts/test.sh prepares.</summary>

@@ -230,7 +230,7 @@ namespace SYDALIX.CIP
         {
             CIPPrinciple user = ( CIPPrinciple ) this.Page.User;
 
-            this.canCreateGlobal = user.HasPermission( CIPPermission.CanCreateGlobal );
+            this.canCreateGlobal = user.HasPermission( CIPPermission.CreateGlobalSearches );
         }
 
         protected override void OnPreRender( EventArgs e )

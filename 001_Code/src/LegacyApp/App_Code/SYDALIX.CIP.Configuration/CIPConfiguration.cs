@@ -99,6 +99,7 @@ namespace SYDALIX.CIP
                     }
                     _uniqueInstance.PartNumberWidth = pnWidth;
                     _uniqueInstance.PNSortDirection = (SortDirection)Enum.Parse(typeof(SortDirection), databaseAdapter.GetProperty(CIPConfiguration.PN_SORT_DIRECTION_PROPERTY, CIPConfiguration.DEFAULT_PN_SORT_DIRECTION.ToString()), true);
+                    _uniqueInstance.ImportExportSeparator = databaseAdapter.GetProperty(CIPConfiguration.IMPORT_EXPORT_SEPARATOR_PROPERTY, CIPConfiguration.DEFAULT_IMPORT_EXPORT_SEPARATOR);
 
                     // Now load all the tables.
                     DataSet config = databaseAdapter.GetCIPConfiguration();

@@ -3,6 +3,8 @@ using System.Data;
 using System.Data.Odbc;
 using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
+using System.Xml.Serialization;
 
 
 namespace SYDALIX.CIP
@@ -162,16 +164,183 @@ namespace SYDALIX.CIP
         #endregion
 
         #region Advanced Search functions
-        public SavedSearch GetSearch(string name, bool global) { throw Later("saved searches (Search page)"); }
-        public List<SearchQuery> GetUsersSearches() { throw Later("saved searches (Search page)"); }
-        public List<SearchQuery> GetGlobalSearches() { throw Later("saved searches (Search page)"); }
-        public bool DoesSearchExist(string name, bool global) { throw Later("saved searches (Search page)"); }
-        public void SaveSearch(bool global, SearchQuery query) { throw Later("saved searches (Search page)"); }
-        public void DeleteSearch(string name, bool global) { throw Later("saved searches (Search page)"); }
-        public DataTable AdvancedSearch(SearchQuery query) { throw Later("parametric search (Search page)"); }
-        public DataTable AdvancedSearch(SearchQuery searchQuery, string order) { throw Later("parametric search (Search page)"); }
-        public SavedSearch GetUserDefaultSearch() { throw Later("saved searches (Search page)"); }
-        public void SaveUserDefaultSearch(string name, bool global) { throw Later("saved searches (Search page)"); }
+        /// <summary>
+        /// The signed-in user, whose personal searches and defaults are used.
+        /// </summary>
+        internal static string CurrentUser
+        {
+            get { return System.Threading.Thread.CurrentPrincipal.Identity.Name; }
+        }
+
+        private static string Owner(bool global)
+        {
+            return global ? "" : CurrentUser;
+        }
+
+        private static string ToXml(SearchQuery query)
+        {
+            StringWriter writer = new StringWriter();
+            new XmlSerializer(typeof(SearchQuery)).Serialize(writer, query);
+            return writer.ToString();
+        }
+
+        private static SearchQuery FromXml(object xml)
+        {
+            return (SearchQuery)new XmlSerializer(typeof(SearchQuery)).Deserialize(new StringReader(xml.ToString()));
+        }
+
+        public SavedSearch GetSearch(string name, bool global)
+        {
+            DataTable t = Query("SELECT Query FROM SavedSearches WHERE Name = ? AND UserName = ?", name, Owner(global));
+            return new SavedSearch(t.Rows.Count == 0 ? null : FromXml(t.Rows[0][0]), global);
+        }
+
+        private List<SearchQuery> GetSearches(bool global)
+        {
+            List<SearchQuery> result = new List<SearchQuery>();
+            foreach (DataRow row in Query("SELECT Query FROM SavedSearches WHERE UserName = ? ORDER BY Name", Owner(global)).Rows)
+                result.Add(FromXml(row[0]));
+            return result;
+        }
+
+        public List<SearchQuery> GetUsersSearches()
+        {
+            return GetSearches(false);
+        }
+
+        public List<SearchQuery> GetGlobalSearches()
+        {
+            return GetSearches(true);
+        }
+
+        public bool DoesSearchExist(string name, bool global)
+        {
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SavedSearches WHERE Name = ? AND UserName = ?", name, Owner(global))) > 0;
+        }
+
+        public void SaveSearch(bool global, SearchQuery query)
+        {
+            Execute("INSERT INTO SavedSearches (Name, UserName, Query) VALUES (?, ?, ?) ON DUPLICATE KEY UPDATE Query = VALUES(Query)",
+                query.Name, Owner(global), ToXml(query));
+        }
+
+        public void DeleteSearch(string name, bool global)
+        {
+            Execute("DELETE FROM SavedSearches WHERE Name = ? AND UserName = ?", name, Owner(global));
+        }
+
+        public SavedSearch GetUserDefaultSearch()
+        {
+            DataTable t = Query("SELECT Name, IsGlobal FROM UserDefaultSearches WHERE UserName = ?", CurrentUser);
+            if (t.Rows.Count == 0)
+                return new SavedSearch(null, false);
+            return GetSearch(t.Rows[0]["Name"].ToString(), Convert.ToBoolean(t.Rows[0]["IsGlobal"]));
+        }
+
+        public void SaveUserDefaultSearch(string name, bool global)
+        {
+            if (string.IsNullOrEmpty(name))
+                Execute("DELETE FROM UserDefaultSearches WHERE UserName = ?", CurrentUser);
+            else
+                Execute("INSERT INTO UserDefaultSearches (UserName, Name, IsGlobal) VALUES (?, ?, ?) ON DUPLICATE KEY UPDATE Name = VALUES(Name), IsGlobal = VALUES(IsGlobal)",
+                    CurrentUser, name, global);
+        }
+
+        public DataTable AdvancedSearch(SearchQuery query)
+        {
+            return AdvancedSearch(query, "1 ASC, 2 " + (Global.Configuration.PNSortDirection == System.Web.UI.WebControls.SortDirection.Descending ? "DESC" : "ASC"));
+        }
+
+        /// <summary>
+        /// Finds where a searched field is kept for a table: a column of the component table (also an embedded
+        /// manufacturer field, whose name carries " (n)"), a column of the manufacturer table, or none.
+        /// </summary>
+        private static string ColumnFor(ComponentTable table, SearchField field, out bool manufacturer)
+        {
+            CIPConfiguration config = Global.Configuration;
+            manufacturer = false;
+            string name = System.Text.RegularExpressions.Regex.Replace(field.Name ?? "", @" \(\d+\)$", "");
+            if (table.fields.HasField(field.ID, field.Name) || table.HasField(field.ID, name))
+                return "c." + Quote(field.ID);
+            if (config.ManufacturerTable.UsesTable && config.ManufacturerTable.Fields.HasField(field.ID, field.Name))
+            {
+                manufacturer = true;
+                return "m." + Quote(field.ID);
+            }
+            return null;
+        }
+
+        private static string Condition(string column, string op, string parameter, List<object> values)
+        {
+            string like = (parameter ?? "").Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_");
+            string value = "IFNULL(" + (column ?? "NULL") + ", '')";
+            switch (op)
+            {
+                case "Contains Data": return value + " <> ''";
+                case "Does Not Contain Data": return value + " = ''";
+                case "Equals": values.Add(parameter ?? ""); return value + " = ?";
+                case "Does Not Equal": values.Add(parameter ?? ""); return value + " <> ?";
+                case "Starts With": values.Add(like + "%"); return value + " LIKE ?";
+                case "Does Not Start With": values.Add(like + "%"); return value + " NOT LIKE ?";
+                case "Ends With": values.Add("%" + like); return value + " LIKE ?";
+                case "Does Not End With": values.Add("%" + like); return value + " NOT LIKE ?";
+                case "Does Not Contain": values.Add("%" + like + "%"); return value + " NOT LIKE ?";
+                default: values.Add("%" + like + "%"); return value + " LIKE ?";
+            }
+        }
+
+        /// <summary>
+        /// Searches one component table (by display name) or "All" of them.  The result holds the table's display
+        /// name, the part number and then the query's fields; order is "&lt;column ordinal&gt; ASC|DESC".
+        /// </summary>
+        public DataTable AdvancedSearch(SearchQuery searchQuery, string order)
+        {
+            CIPConfiguration config = Global.Configuration;
+            List<SearchField> fields = new List<SearchField>();
+            foreach (SearchField field in searchQuery.Fields)
+                if (field.ID != config.ComponentPartNumberField && !fields.Contains(field))
+                    fields.Add(field);
+
+            List<string> selects = new List<string>();
+            List<object> values = new List<object>();
+            foreach (ComponentTable table in config.ComponentTables)
+            {
+                if (searchQuery.Table != "All" && searchQuery.Table != "" && searchQuery.Table != table.name)
+                    continue;
+                bool manufacturer, joinManufacturers = false;
+                List<string> columns = new List<string>();
+                columns.Add("? AS " + Quote("Table"));
+                values.Add(table.name);
+                columns.Add("c." + Quote(table.primaryKeyField.id) + " AS " + Quote(table.primaryKeyField.name));
+                foreach (SearchField field in fields)
+                {
+                    columns.Add((ColumnFor(table, field, out manufacturer) ?? "NULL") + " AS " + Quote(field.Name));
+                    joinManufacturers |= manufacturer;
+                }
+                string where = "";
+                for (int i = 0; i < searchQuery.SearchRows.Count; i++)
+                {
+                    SearchRow row = searchQuery.SearchRows[i];
+                    string column = ColumnFor(table, row.SearchField, out manufacturer);
+                    joinManufacturers |= manufacturer;
+                    if (i > 0)
+                        where += searchQuery.SearchRows[i - 1].SearchCondition.Trim().Equals("Or", StringComparison.OrdinalIgnoreCase) ? " OR " : " AND ";
+                    where += "(" + Condition(column, row.SearchOperator, row.SearchParameter, values) + ")";
+                }
+                string from = Quote(table.id) + " c";
+                if (joinManufacturers)
+                {
+                    string link = Quote(config.ComponentManufacturerPartTable.TableName);
+                    string mfr = Quote(config.ManufacturerNameField), mfrPN = Quote(config.ManufacturerPartNumberField);
+                    from += " LEFT JOIN " + link + " l ON l." + Quote(config.ComponentPartNumberField) + " = c." + Quote(table.primaryKeyField.id) +
+                        " LEFT JOIN " + Quote(config.ManufacturerTable.TableName) + " m ON m." + mfr + " = l." + mfr + " AND m." + mfrPN + " = l." + mfrPN;
+                }
+                selects.Add("SELECT DISTINCT " + string.Join(", ", columns.ToArray()) + " FROM " + from + (where.Length > 0 ? " WHERE " + where : ""));
+            }
+
+            return Query(string.Join(" UNION ALL ", selects.ToArray()) + " ORDER BY " + order, values.ToArray());
+        }
+
         public DataTable AdvancedExport(ref DataTable baseTable, string partNumberField, List<SearchField> fields) { throw Later("advanced BOM export"); }
         #endregion
 
