@@ -202,3 +202,83 @@ CREATE TABLE UserDefaultSearches (
   Name VARCHAR(100) NOT NULL,
   IsGlobal BOOL NOT NULL
 );
+
+-- Temporary (TMP) part numbers: who made each, when, and the formal part it was assigned to.
+CREATE TABLE TemporaryParts (
+  TempPartNumber VARCHAR(50) NOT NULL PRIMARY KEY,
+  TableID VARCHAR(64) NULL,
+  UserName VARCHAR(100) NULL,
+  CreationTime DATETIME NOT NULL,
+  AssignedPartNumber VARCHAR(50) NULL,
+  AssignedTime DATETIME NULL
+);
+
+-- Build rules; RuleTable '' applies to every table.  Rule is the rule's XML.
+CREATE TABLE BuildRules (
+  RuleID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  RuleTable VARCHAR(64) NOT NULL DEFAULT '',
+  RuleField VARCHAR(64) NOT NULL,
+  `Rule` TEXT NOT NULL,
+  BlockDelimiter VARCHAR(10) NOT NULL DEFAULT ''
+);
+
+-- History: one row per version of a component part (Kind 'Component', Key1 = part number) or a manufacturer
+-- part (Kind 'Manufacturer', Key1 = manufacturer, Key2 = manufacturer PN), with every field's value.
+CREATE TABLE PartHistory (
+  HistoryID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Kind VARCHAR(20) NOT NULL,
+  Key1 VARCHAR(100) NOT NULL,
+  Key2 VARCHAR(100) NOT NULL DEFAULT '',
+  UserName VARCHAR(100) NULL,
+  ChangeTime DATETIME NOT NULL,
+  Action VARCHAR(20) NOT NULL,
+  KEY (Kind, Key1, Key2)
+);
+
+CREATE TABLE PartHistoryValues (
+  HistoryID INT NOT NULL,
+  Ord INT NOT NULL,
+  Field VARCHAR(64) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (HistoryID, Ord)
+);
+
+CREATE TABLE AssociationHistory (
+  HistoryID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  PartNumber VARCHAR(50) NOT NULL,
+  Manufacturer VARCHAR(100) NOT NULL,
+  ManufacturerPN VARCHAR(100) NOT NULL,
+  UserName VARCHAR(100) NULL,
+  ChangeTime DATETIME NOT NULL,
+  Action VARCHAR(20) NOT NULL,
+  KEY (PartNumber)
+);
+
+-- Notification e-mail.  No mail server runs here: cip_EmailDistributor stands in for SQL Server's
+-- database mail and queues each message, with its recipients, in MailQueue.  The recipients of a type
+-- (Insert, Update, Delete) are the preference alias of that type and the users who asked for it.
+CREATE TABLE MailQueue (
+  MailID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  MailType VARCHAR(20) NOT NULL,
+  Recipients TEXT NULL,
+  Subject VARCHAR(255) NOT NULL,
+  Body TEXT NOT NULL,
+  Item VARCHAR(100) NULL,
+  QueuedTime DATETIME NOT NULL
+);
+
+DELIMITER //
+CREATE PROCEDURE cip_EmailDistributor(IN mType VARCHAR(20), IN mSubject VARCHAR(255), IN mBody TEXT, IN mItem VARCHAR(100))
+BEGIN
+  INSERT INTO MailQueue (MailType, Recipients, Subject, Body, Item, QueuedTime)
+  SELECT mType, GROUP_CONCAT(Address SEPARATOR ';'), mSubject, mBody, mItem, NOW()
+  FROM (
+    SELECT Value AS Address FROM Properties
+      WHERE Property = CONCAT(mType, 'Alias') AND IFNULL(Value, '') <> ''
+    UNION
+    SELECT Email FROM Users
+      WHERE IFNULL(Email, '') <> ''
+        AND ((mType = 'Insert' AND InsertNotify) OR (mType = 'Update' AND UpdateNotify) OR (mType = 'Delete' AND DeleteNotify))
+  ) recipients;
+END //
+DELIMITER ;

@@ -75,8 +75,8 @@ namespace CIP.Tests
 
         private static string Attr(string attrs, string name)
         {
-            Match m = Regex.Match(attrs, "\\b" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);
-            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+            Match m = Regex.Match(attrs, "\\b" + name + "=(\"([^\"]*)\"|'([^']*)')", RegexOptions.IgnoreCase);
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value) : null;
         }
     }
 

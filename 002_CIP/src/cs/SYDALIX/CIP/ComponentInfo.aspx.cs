@@ -487,18 +487,18 @@ namespace SYDALIX.CIP
         {
             CIPPrinciple user = ((CIPPrinciple)User);
 
-            canEditTMP = user.HasPermission(CIPPermission.TMP_EDIT) ||
-                        user.HasPermission(CIPPermission.ALL_EDIT);
-            canCreateTMP = user.HasPermission(CIPPermission.TMP_CREATE) ||
-                        user.HasPermission(CIPPermission.ALL_CREATE);
-            canDeleteTMP = user.HasPermission(CIPPermission.TMP_DELETE) ||
-                        user.HasPermission(CIPPermission.ALL_DELETE);
-            canEditAny = user.HasPermission(CIPPermission.ALL_EDIT);
-            canCreateAny = user.HasPermission(CIPPermission.ALL_CREATE);
-            canDeleteAny = user.HasPermission(CIPPermission.ALL_DELETE);
-            canEditMFR = user.HasPermission(CIPPermission.MFG_EDIT);
-            canCreateMFR = user.HasPermission(CIPPermission.MFG_CREATE);
-            canDeleteMFR = user.HasPermission(CIPPermission.MFG_DELETE);
+            canEditTMP = user.HasPermission(CIPPermission.EditTMPParts) ||
+                        user.HasPermission(CIPPermission.EditFormalParts);
+            canCreateTMP = user.HasPermission(CIPPermission.CreateTMPParts) ||
+                        user.HasPermission(CIPPermission.CreateFormalParts);
+            canDeleteTMP = user.HasPermission(CIPPermission.DeleteTMPParts) ||
+                        user.HasPermission(CIPPermission.DeleteFormalParts);
+            canEditAny = user.HasPermission(CIPPermission.EditFormalParts);
+            canCreateAny = user.HasPermission(CIPPermission.CreateFormalParts);
+            canDeleteAny = user.HasPermission(CIPPermission.DeleteFormalParts);
+            canEditMFR = user.HasPermission(CIPPermission.EditManufacturerParts);
+            canCreateMFR = user.HasPermission(CIPPermission.AddManufacturerParts);
+            canDeleteMFR = user.HasPermission(CIPPermission.DeleteManufacturerParts);
         }
 
         private void SetupAssignTMPPart(string originalPartNumber)

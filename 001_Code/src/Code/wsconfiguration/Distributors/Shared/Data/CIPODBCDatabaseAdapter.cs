@@ -345,60 +345,456 @@ namespace SYDALIX.CIP
         #endregion
 
         #region Rule functions
-        public DataTable GetAllBuildRules() { throw Later("build rules"); }
-        public DataTable GetBuildRulesForTable(string table) { throw Later("build rules"); }
-        public void CreateBuildRule(string table, string field, string rule, string blockDelimiter) { throw Later("build rules"); }
-        public void DeleteBuildRule(int ruleID) { throw Later("build rules"); }
-        public void UpdateBuildRule(int ruleID, string table, string field, string rule, string blockDelimiter) { throw Later("build rules"); }
+        private const string RULE_COLUMNS = "SELECT RuleID, RuleTable, RuleField, `Rule`, BlockDelimiter FROM BuildRules";
+
+        public DataTable GetAllBuildRules()
+        {
+            return Query(RULE_COLUMNS + " ORDER BY RuleID");
+        }
+
+        /// <summary>
+        /// The rules of the table and the rules for every table (RuleTable "").
+        /// </summary>
+        public DataTable GetBuildRulesForTable(string table)
+        {
+            return Query(RULE_COLUMNS + " WHERE RuleTable = ? OR RuleTable = '' ORDER BY RuleTable DESC, RuleID", table);
+        }
+
+        public void CreateBuildRule(string table, string field, string rule, string blockDelimiter)
+        {
+            Execute("INSERT INTO BuildRules (RuleTable, RuleField, `Rule`, BlockDelimiter) VALUES (?, ?, ?, ?)", table, field, rule, blockDelimiter);
+        }
+
+        public void DeleteBuildRule(int ruleID)
+        {
+            Execute("DELETE FROM BuildRules WHERE RuleID = ?", ruleID);
+        }
+
+        public void UpdateBuildRule(int ruleID, string table, string field, string rule, string blockDelimiter)
+        {
+            Execute("UPDATE BuildRules SET RuleTable = ?, RuleField = ?, `Rule` = ?, BlockDelimiter = ? WHERE RuleID = ?", table, field, rule, blockDelimiter, ruleID);
+        }
         #endregion
 
         #region Temporary Part Functions
-        public bool IsTemporaryPart(string partNumber) { throw Later("component parts (ComponentInfo)"); }
-        public List<string> GetActiveTMPPartNumbers() { throw Later("temporary parts"); }
-        public void UpdateTemporaryPartNumber(string tempNumber, string newNumber) { throw Later("temporary parts"); }
-        public string GetLastTemporaryPartNumber() { throw Later("temporary parts"); }
-        public string GetNewTemporaryPartNumber() { throw Later("temporary parts"); }
-        public DataTable GetTemporaryPartInfo(bool getAll) { throw Later("temporary parts"); }
-        public void CreateTemporaryPart(string tempNumber) { throw Later("temporary parts"); }
-        public string CopyAsTemporaryPart(string table, string partNumber) { throw Later("temporary parts"); }
+        private const string TMP_PREFIX = "TMP";
+
+        public bool IsTemporaryPart(string partNumber)
+        {
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM TemporaryParts WHERE TempPartNumber = ? AND AssignedPartNumber IS NULL", partNumber)) > 0;
+        }
+
+        public List<string> GetActiveTMPPartNumbers()
+        {
+            return Strings(Query("SELECT TempPartNumber FROM TemporaryParts WHERE AssignedPartNumber IS NULL"));
+        }
+
+        /// <summary>
+        /// Records that a TMP part now stands under another number (nothing when the first number is no TMP part).
+        /// </summary>
+        public void UpdateTemporaryPartNumber(string tempNumber, string newNumber)
+        {
+            Execute("UPDATE TemporaryParts SET AssignedPartNumber = ?, AssignedTime = ? WHERE TempPartNumber = ? AND AssignedPartNumber IS NULL",
+                newNumber, DateTime.Now, tempNumber);
+        }
+
+        public string GetLastTemporaryPartNumber()
+        {
+            int last = LastNumber(TMP_PREFIX, 0, Strings(Query("SELECT TempPartNumber FROM TemporaryParts")));
+            return last == 0 ? "" : TMP_PREFIX + last;
+        }
+
+        public string GetNewTemporaryPartNumber()
+        {
+            List<string> used = AllPartNumbers();
+            used.AddRange(Strings(Query("SELECT TempPartNumber FROM TemporaryParts")));
+            return TMP_PREFIX + (LastNumber(TMP_PREFIX, 0, used) + 1);
+        }
+
+        public DataTable GetTemporaryPartInfo(bool getAll)
+        {
+            string pnField = Global.Configuration.ComponentPartNumberField;
+            DataTable parts = Query("SELECT TableID, TempPartNumber, AssignedPartNumber, CreationTime, UserName FROM TemporaryParts" +
+                (getAll ? "" : " WHERE AssignedPartNumber IS NULL"));
+            DataTable result = new DataTable();
+            result.Columns.Add("Table");
+            result.Columns.Add(pnField);
+            result.Columns.Add("Assigned " + pnField);
+            result.Columns.Add("Creation Time", typeof(DateTime));
+            result.Columns.Add("Username");
+            foreach (DataRow part in parts.Rows)
+            {
+                ComponentTable table = Global.Configuration.ComponentTables[part["TableID"].ToString()];
+                result.Rows.Add(table == null ? part["TableID"] : table.name, part["TempPartNumber"], part["AssignedPartNumber"], part["CreationTime"], part["UserName"]);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Registers a TMP part that has just been created, with its user and time.
+        /// </summary>
+        public void CreateTemporaryPart(string tempNumber)
+        {
+            Execute("INSERT INTO TemporaryParts (TempPartNumber, TableID, UserName, CreationTime) VALUES (?, ?, ?, ?)",
+                tempNumber, TableOfPart(tempNumber), CurrentUser, DateTime.Now);
+        }
+
+        public string CopyAsTemporaryPart(string table, string partNumber)
+        {
+            ComponentTable componentTable = Global.Configuration.ComponentTables[table];
+            string tempNumber = GetNewTemporaryPartNumber();
+            DataRow part = GetComponentPart(partNumber, table).Rows[0];
+            List<string> fields = new List<string>();
+            List<object> values = new List<object>();
+            foreach (DataColumn column in part.Table.Columns)
+            {
+                fields.Add(column.ColumnName);
+                values.Add(column.ColumnName == componentTable.primaryKeyField.id ? tempNumber : part[column]);
+            }
+            CreateComponentPart(table, fields, values);
+            CreateTemporaryPart(tempNumber);
+            return tempNumber;
+        }
         #endregion
 
         #region Component Part
-        public bool DoesComponentPartExist(string partNumber) { throw Later("component parts (ComponentInfo)"); }
-        public void CreateComponentPart(string category, List<string> fields, List<object> values) { throw Later("component parts (ComponentInfo)"); }
-        public void UpdateComponentPart(string partNumber, string category, List<string> fields, List<object> values) { throw Later("component parts (ComponentInfo)"); }
-        public void DeleteComponentPart(string partNumber, string category) { throw Later("component parts (ComponentInfo)"); }
-        public DataTable GetComponentPart(string partNumber, string category) { throw Later("component parts (ComponentInfo)"); }
-        public List<string> GetComponentPartNumbersForCategory(string category) { throw Later("component parts (ComponentInfo)"); }
+        private static List<string> Strings(DataTable table)
+        {
+            List<string> result = new List<string>();
+            foreach (DataRow row in table.Rows)
+                result.Add(row[0].ToString());
+            return result;
+        }
+
+        /// <summary>
+        /// The highest number n of the part numbers prefix+n (of the width, when it is not 0).
+        /// </summary>
+        private static int LastNumber(string prefix, int width, List<string> partNumbers)
+        {
+            System.Text.RegularExpressions.Regex pattern = new System.Text.RegularExpressions.Regex(
+                "^" + System.Text.RegularExpressions.Regex.Escape(prefix) + "(\\d" + (width > 0 ? "{" + width + "}" : "+") + ")$",
+                System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            int last = 0;
+            foreach (string partNumber in partNumbers)
+            {
+                System.Text.RegularExpressions.Match match = pattern.Match(partNumber);
+                int number;
+                if (match.Success && int.TryParse(match.Groups[1].Value, out number) && number > last)
+                    last = number;
+            }
+            return last;
+        }
+
+        private List<string> AllPartNumbers()
+        {
+            List<string> result = new List<string>();
+            foreach (ComponentTable table in Global.Configuration.ComponentTables)
+                result.AddRange(GetComponentPartNumbersForCategory(table.id));
+            return result;
+        }
+
+        private string TableOfPart(string partNumber)
+        {
+            foreach (ComponentTable table in Global.Configuration.ComponentTables)
+                if (Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + Quote(table.id) + " WHERE " + Quote(table.primaryKeyField.id) + " = ?", partNumber)) > 0)
+                    return table.id;
+            return null;
+        }
+
+        public bool DoesComponentPartExist(string partNumber)
+        {
+            return TableOfPart(partNumber) != null;
+        }
+
+        private string Insert(string table, List<string> fields, List<object> values)
+        {
+            List<string> columns = fields.ConvertAll(f => Quote(f));
+            Execute("INSERT INTO " + Quote(table) + " (" + string.Join(", ", columns.ToArray()) + ") VALUES (" +
+                string.Join(", ", columns.ConvertAll(c => "?").ToArray()) + ")", values.ToArray());
+            return table;
+        }
+
+        private int Update(string table, List<string> fields, List<object> values, string where, params object[] keys)
+        {
+            List<object> all = new List<object>(values);
+            all.AddRange(keys);
+            return Execute("UPDATE " + Quote(table) + " SET " + string.Join(", ", fields.ConvertAll(f => Quote(f) + " = ?").ToArray()) +
+                " WHERE " + where, all.ToArray());
+        }
+
+        public void CreateComponentPart(string category, List<string> fields, List<object> values)
+        {
+            Insert(category, fields, values);
+            string partNumber = values[fields.IndexOf(Global.Configuration.ComponentTables[category].primaryKeyField.id)].ToString();
+            RecordComponentHistory(partNumber, category, "Created");
+        }
+
+        /// <summary>
+        /// Updates the fields of a part; a new part number carries over to its manufacturer links and history.
+        /// </summary>
+        public void UpdateComponentPart(string partNumber, string category, List<string> fields, List<object> values)
+        {
+            string key = Global.Configuration.ComponentTables[category].primaryKeyField.id;
+            Update(category, fields, values, Quote(key) + " = ?", partNumber);
+            int renamed = fields.IndexOf(key);
+            if (renamed >= 0 && !partNumber.Equals(values[renamed]))
+            {
+                CIPConfiguration config = Global.Configuration;
+                Execute("UPDATE " + Quote(config.ComponentManufacturerPartTable.TableName) + " SET " + Quote(config.ComponentPartNumberField) +
+                    " = ? WHERE " + Quote(config.ComponentPartNumberField) + " = ?", values[renamed], partNumber);
+                Execute("UPDATE PartHistory SET Key1 = ? WHERE Kind = 'Component' AND Key1 = ?", values[renamed], partNumber);
+                Execute("UPDATE AssociationHistory SET PartNumber = ? WHERE PartNumber = ?", values[renamed], partNumber);
+                partNumber = values[renamed].ToString();
+            }
+            RecordComponentHistory(partNumber, category, "Updated");
+        }
+
+        public void DeleteComponentPart(string partNumber, string category)
+        {
+            CIPConfiguration config = Global.Configuration;
+            foreach (Dictionary<string, string> link in GetManufacturerPartsForComponentPart(partNumber))
+                DeleteManufacturerPartFromComponentPart(partNumber, link[config.ManufacturerNameField], link[config.ManufacturerPartNumberField]);
+            RecordComponentHistory(partNumber, category, "Deleted");
+            Execute("DELETE FROM " + Quote(category) + " WHERE " + Quote(config.ComponentTables[category].primaryKeyField.id) + " = ?", partNumber);
+        }
+
+        public DataTable GetComponentPart(string partNumber, string category)
+        {
+            return Query("SELECT * FROM " + Quote(category) + " WHERE " + Quote(Global.Configuration.ComponentTables[category].primaryKeyField.id) + " = ?", partNumber);
+        }
+
+        public List<string> GetComponentPartNumbersForCategory(string category)
+        {
+            return Strings(Query("SELECT " + Quote(Global.Configuration.ComponentTables[category].primaryKeyField.id) + " FROM " + Quote(category)));
+        }
+
         public DataTable SelectUniqueSymbolsFromTable(string table, string symbolField, string defaulSymbol) { throw Later("distributor search"); }
         public DataTable SelectUniqueFootprintsFromTable(string table, string footprintField, string defaulFootprint) { throw Later("distributor search"); }
-        public string GetNewPartNumber() { throw Later("component parts (ComponentInfo)"); }
+
+        /// <summary>
+        /// The part number prefix followed by the number after the highest one in use, zero-padded to the width.
+        /// </summary>
+        public string GetNewPartNumber()
+        {
+            CIPConfiguration config = Global.Configuration;
+            int next = LastNumber(config.PartNumberPrefix, config.PartNumberWidth, AllPartNumbers()) + 1;
+            return config.PartNumberPrefix + next.ToString().PadLeft(config.PartNumberWidth, '0');
+        }
         #endregion
 
         #region Manufacturer Part
-        public void CreateManufacturerPart(List<string> fields, List<object> values) { throw Later("manufacturer parts"); }
-        public void UpdateManufacturerPart(string manufacturer, string manufacturerPN, List<string> fields, List<object> values) { throw Later("manufacturer parts"); }
-        public DataTable GetManufacturerPart(string manufacturer, string manufacturerPN) { throw Later("manufacturer parts"); }
-        public bool DoesManufactuerPartExist(string manufacturer, string manufacturerPN) { throw Later("manufacturer parts"); }
-        public void AddManufacturerPartToComponentPart(string componentPN, string manufacturer, string manufacturerPN, List<string> fields, List<object> values) { throw Later("manufacturer parts"); }
-        public List<string> GetComponentPartsWtihManufacturerPart(string manufacturer, string manufacturerPN) { throw Later("manufacturer parts"); }
-        public DataTable GetComponentPartAndCategoriesWithManufacturerPart(string manufacturer, string manufacturerPN) { throw Later("manufacturer parts"); }
-        public List<Dictionary<string, string>> GetManufacturerPartsForComponentPart(string componentPN) { throw Later("manufacturer parts"); }
-        public void DeleteManufacturerPartFromComponentPart(string componentPN, string manufacturer, string manufacturerPN) { throw Later("manufacturer parts"); }
-        public DataTable GetComponentManufactuerPartData(string componentPN, string manufacturer, string manufacturerPN) { throw Later("manufacturer parts"); }
-        public void UpdateComponentManufacturerPartData(string componentPN, string manufacturer, string manufacturerPN, List<string> fields, List<object> values) { throw Later("manufacturer parts"); }
+        private static string ManufacturerKeys
+        {
+            get { return Quote(Global.Configuration.ManufacturerNameField) + " = ? AND " + Quote(Global.Configuration.ManufacturerPartNumberField) + " = ?"; }
+        }
+
+        private static string LinkTable
+        {
+            get { return Quote(Global.Configuration.ComponentManufacturerPartTable.TableName); }
+        }
+
+        public void CreateManufacturerPart(List<string> fields, List<object> values)
+        {
+            CIPConfiguration config = Global.Configuration;
+            Insert(config.ManufacturerTable.TableName, fields, values);
+            RecordManufacturerHistory(values[fields.IndexOf(config.ManufacturerNameField)].ToString(),
+                values[fields.IndexOf(config.ManufacturerPartNumberField)].ToString(), "Created");
+        }
+
+        /// <summary>
+        /// Updates a manufacturer part; a new Manufacturer or Manufacturer PN carries over to its links and history.
+        /// </summary>
+        public void UpdateManufacturerPart(string manufacturer, string manufacturerPN, List<string> fields, List<object> values)
+        {
+            CIPConfiguration config = Global.Configuration;
+            Update(config.ManufacturerTable.TableName, fields, values, ManufacturerKeys, manufacturer, manufacturerPN);
+            int i = fields.IndexOf(config.ManufacturerNameField), j = fields.IndexOf(config.ManufacturerPartNumberField);
+            string newManufacturer = i >= 0 ? values[i].ToString() : manufacturer;
+            string newManufacturerPN = j >= 0 ? values[j].ToString() : manufacturerPN;
+            if (newManufacturer != manufacturer || newManufacturerPN != manufacturerPN)
+            {
+                Execute("UPDATE " + LinkTable + " SET " + Quote(config.ManufacturerNameField) + " = ?, " + Quote(config.ManufacturerPartNumberField) +
+                    " = ? WHERE " + ManufacturerKeys, newManufacturer, newManufacturerPN, manufacturer, manufacturerPN);
+                Execute("UPDATE PartHistory SET Key1 = ?, Key2 = ? WHERE Kind = 'Manufacturer' AND Key1 = ? AND Key2 = ?",
+                    newManufacturer, newManufacturerPN, manufacturer, manufacturerPN);
+            }
+            RecordManufacturerHistory(newManufacturer, newManufacturerPN, "Updated");
+        }
+
+        public DataTable GetManufacturerPart(string manufacturer, string manufacturerPN)
+        {
+            return Query("SELECT * FROM " + Quote(Global.Configuration.ManufacturerTable.TableName) + " WHERE " + ManufacturerKeys, manufacturer, manufacturerPN);
+        }
+
+        public bool DoesManufactuerPartExist(string manufacturer, string manufacturerPN)
+        {
+            return GetManufacturerPart(manufacturer, manufacturerPN).Rows.Count > 0;
+        }
+
+        public void AddManufacturerPartToComponentPart(string componentPN, string manufacturer, string manufacturerPN, List<string> fields, List<object> values)
+        {
+            CIPConfiguration config = Global.Configuration;
+            List<string> allFields = new List<string>(new string[] { config.ComponentPartNumberField, config.ManufacturerNameField, config.ManufacturerPartNumberField });
+            List<object> allValues = new List<object>(new object[] { componentPN, manufacturer, manufacturerPN });
+            if (fields != null)
+            {
+                allFields.AddRange(fields);
+                allValues.AddRange(values);
+            }
+            Insert(config.ComponentManufacturerPartTable.TableName, allFields, allValues);
+            RecordAssociationHistory(componentPN, manufacturer, manufacturerPN, "Added");
+        }
+
+        public List<string> GetComponentPartsWtihManufacturerPart(string manufacturer, string manufacturerPN)
+        {
+            return Strings(Query("SELECT " + Quote(Global.Configuration.ComponentPartNumberField) + " FROM " + LinkTable + " WHERE " + ManufacturerKeys + " ORDER BY LinkOrder",
+                manufacturer, manufacturerPN));
+        }
+
+        public DataTable GetComponentPartAndCategoriesWithManufacturerPart(string manufacturer, string manufacturerPN)
+        {
+            CIPConfiguration config = Global.Configuration;
+            List<string> selects = new List<string>();
+            List<object> values = new List<object>();
+            foreach (ComponentTable table in config.ComponentTables)
+            {
+                selects.Add("SELECT ? AS Category, c." + Quote(table.primaryKeyField.id) + " AS " + Quote(config.ComponentPartNumberField) +
+                    ", ? AS ManufacturerPartTable FROM " + Quote(table.id) + " c JOIN " + LinkTable + " l ON l." + Quote(config.ComponentPartNumberField) +
+                    " = c." + Quote(table.primaryKeyField.id) + " WHERE l." + Quote(config.ManufacturerNameField) + " = ? AND l." + Quote(config.ManufacturerPartNumberField) + " = ?");
+                values.AddRange(new object[] { table.id, config.ComponentManufacturerPartTable.TableName, manufacturer, manufacturerPN });
+            }
+            return Query(string.Join(" UNION ALL ", selects.ToArray()) + " ORDER BY 2", values.ToArray());
+        }
+
+        /// <summary>
+        /// The manufacturer parts of a component part, in the order they were added.
+        /// </summary>
+        public List<Dictionary<string, string>> GetManufacturerPartsForComponentPart(string componentPN)
+        {
+            CIPConfiguration config = Global.Configuration;
+            List<Dictionary<string, string>> result = new List<Dictionary<string, string>>();
+            foreach (DataRow row in Query("SELECT " + Quote(config.ManufacturerNameField) + ", " + Quote(config.ManufacturerPartNumberField) + " FROM " + LinkTable +
+                " WHERE " + Quote(config.ComponentPartNumberField) + " = ? ORDER BY LinkOrder", componentPN).Rows)
+            {
+                Dictionary<string, string> part = new Dictionary<string, string>();
+                part[config.ManufacturerNameField] = row[0].ToString();
+                part[config.ManufacturerPartNumberField] = row[1].ToString();
+                result.Add(part);
+            }
+            return result;
+        }
+
+        public void DeleteManufacturerPartFromComponentPart(string componentPN, string manufacturer, string manufacturerPN)
+        {
+            if (Execute("DELETE FROM " + LinkTable + " WHERE " + Quote(Global.Configuration.ComponentPartNumberField) + " = ? AND " + ManufacturerKeys,
+                componentPN, manufacturer, manufacturerPN) > 0)
+                RecordAssociationHistory(componentPN, manufacturer, manufacturerPN, "Removed");
+        }
+
+        public DataTable GetComponentManufactuerPartData(string componentPN, string manufacturer, string manufacturerPN)
+        {
+            return Query("SELECT * FROM " + LinkTable + " WHERE " + Quote(Global.Configuration.ComponentPartNumberField) + " = ? AND " + ManufacturerKeys,
+                componentPN, manufacturer, manufacturerPN);
+        }
+
+        public void UpdateComponentManufacturerPartData(string componentPN, string manufacturer, string manufacturerPN, List<string> fields, List<object> values)
+        {
+            Update(Global.Configuration.ComponentManufacturerPartTable.TableName, fields, values,
+                Quote(Global.Configuration.ComponentPartNumberField) + " = ? AND " + ManufacturerKeys, componentPN, manufacturer, manufacturerPN);
+        }
         #endregion
 
         #region History
-        public DataTable GetComponentPartHistory(string componentPN) { throw Later("history"); }
-        public DataTable GetComponentMfrAssociationHistory(string componentPN) { throw Later("history"); }
-        public DataTable GetManufacturerPartHistory(string manufacturer, string manufacturerPN) { throw Later("history"); }
+        /// <summary>
+        /// Stores a version of a part: who, when, what was done and every field's value.
+        /// </summary>
+        private void RecordHistory(string kind, string key1, string key2, string action, DataTable part)
+        {
+            using (OdbcConnection connection = Open())
+            {
+                Command(connection, "INSERT INTO PartHistory (Kind, Key1, Key2, UserName, ChangeTime, Action) VALUES (?, ?, ?, ?, ?, ?)",
+                    kind, key1, key2, CurrentUser, DateTime.Now, action).ExecuteNonQuery();
+                object id = Command(connection, "SELECT LAST_INSERT_ID()").ExecuteScalar();
+                if (part.Rows.Count == 0)
+                    return;
+                foreach (DataColumn column in part.Columns)
+                    Command(connection, "INSERT INTO PartHistoryValues (HistoryID, Ord, Field, Value) VALUES (?, ?, ?, ?)",
+                        id, column.Ordinal, column.ColumnName, part.Rows[0][column]).ExecuteNonQuery();
+            }
+        }
+
+        private void RecordComponentHistory(string partNumber, string category, string action)
+        {
+            RecordHistory("Component", partNumber, "", action, GetComponentPart(partNumber, category));
+        }
+
+        private void RecordManufacturerHistory(string manufacturer, string manufacturerPN, string action)
+        {
+            RecordHistory("Manufacturer", manufacturer, manufacturerPN, action, GetManufacturerPart(manufacturer, manufacturerPN));
+        }
+
+        private void RecordAssociationHistory(string componentPN, string manufacturer, string manufacturerPN, string action)
+        {
+            Execute("INSERT INTO AssociationHistory (PartNumber, Manufacturer, ManufacturerPN, UserName, ChangeTime, Action) VALUES (?, ?, ?, ?, ?, ?)",
+                componentPN, manufacturer, manufacturerPN, CurrentUser, DateTime.Now, action);
+        }
+
+        /// <summary>
+        /// One row per version, oldest first: User, Time, Action, then the fields.
+        /// </summary>
+        private DataTable GetHistory(string kind, string key1, string key2)
+        {
+            DataTable versions = Query("SELECT HistoryID, UserName, ChangeTime, Action FROM PartHistory WHERE Kind = ? AND Key1 = ? AND Key2 = ? ORDER BY HistoryID", kind, key1, key2);
+            DataTable values = Query("SELECT v.HistoryID, v.Field, v.Value FROM PartHistoryValues v JOIN PartHistory h ON h.HistoryID = v.HistoryID " +
+                "WHERE h.Kind = ? AND h.Key1 = ? AND h.Key2 = ? ORDER BY v.HistoryID, v.Ord", kind, key1, key2);
+            DataTable result = new DataTable();
+            result.Columns.Add("User");
+            result.Columns.Add("Time");
+            result.Columns.Add("Action");
+            Dictionary<string, DataRow> rows = new Dictionary<string, DataRow>();
+            foreach (DataRow version in versions.Rows)
+                rows[version["HistoryID"].ToString()] = result.Rows.Add(version["UserName"], version["ChangeTime"], version["Action"]);
+            foreach (DataRow value in values.Rows)
+            {
+                string field = value["Field"].ToString();
+                if (!result.Columns.Contains(field))
+                    result.Columns.Add(field);
+                rows[value["HistoryID"].ToString()][field] = value["Value"];
+            }
+            return result;
+        }
+
+        public DataTable GetComponentPartHistory(string componentPN)
+        {
+            return GetHistory("Component", componentPN, "");
+        }
+
+        public DataTable GetComponentMfrAssociationHistory(string componentPN)
+        {
+            return Query("SELECT UserName AS " + Quote("User") + ", ChangeTime AS " + Quote("Time") + ", Action, Manufacturer AS " + Quote(Global.Configuration.ManufacturerNameField) +
+                ", ManufacturerPN AS " + Quote(Global.Configuration.ManufacturerPartNumberField) + " FROM AssociationHistory WHERE PartNumber = ? ORDER BY HistoryID", componentPN);
+        }
+
+        public DataTable GetManufacturerPartHistory(string manufacturer, string manufacturerPN)
+        {
+            return GetHistory("Manufacturer", manufacturer, manufacturerPN);
+        }
         #endregion
 
         #region Distributors and mail
         public void DistributorSync(List<SYDALIX.CIP.DistributorSearch.IDistributorSearch> distributors) { throw Later("distributor sync"); }
-        public void SendDBMail(string mType, string mSubject, string mBody) { throw Later("e-mail notifications (ComponentInfo)"); }
-        public void SendDBMail(string mType, string mSubject, string mBody, string item) { throw Later("e-mail notifications (ComponentInfo)"); }
+        public void SendDBMail(string mType, string mSubject, string mBody)
+        {
+            SendDBMail(mType, mSubject, mBody, "");
+        }
+
+        /// <summary>
+        /// Hands a notification to the database's mail routine, which sends it to the recipients of its type.
+        /// </summary>
+        public void SendDBMail(string mType, string mSubject, string mBody, string item)
+        {
+            Execute("CALL cip_EmailDistributor(?, ?, ?, ?)", mType, mSubject, mBody, item);
+        }
         #endregion
     }
 }
