@@ -14,6 +14,8 @@ namespace CIP.Tests
         {
             TestDatabase.Execute("DELETE FROM ICs");
             TestDatabase.Execute("DELETE FROM TemporaryParts");
+            TestDatabase.Execute("DELETE FROM ComponentManufacturerParts WHERE PART_NUMBER LIKE 'IC-%'");
+            TestDatabase.Execute("DELETE FROM ManufacturerParts WHERE Manufacturer = 'Test Mfr'");
             TestDatabase.Execute("INSERT INTO ICs (PART_NUMBER, `Value`, Description) VALUES ('IC-A', '555', 'timer'), ('IC-B', '741', 'op amp'), ('IC-C', '7805', 'regulator')");
         }
 
@@ -90,6 +92,34 @@ namespace CIP.Tests
             {
                 TestDatabase.Execute("DELETE FROM Properties WHERE Property IN ('EmailEnabled', 'InsertAlias')");
             }
+        }
+    
+        private Page AddManufacturerPart(Page page, string manufacturer, string manufacturerPN)
+        {
+            string addTab = System.Text.RegularExpressions.Regex.Match(page.Body, "__doPostBack\\(&#39;([^&]*lcmdMfrPartIndex)&#39;,&#39;&#39;\\)\">&nbsp;<br/>Add Manufacturer Part").Groups[1].Value;
+            Page form = page.Body.Contains("name='mfr_Manufacturer' id='mfr_Manufacturer' maxlength='100' value=''") ? page : admin.PostBack(page, addTab);
+            return admin.Click(form, P + "cmdAddMfrPart", "mfr_Manufacturer", manufacturer, "mfr_Manufacturer_PN", manufacturerPN, "mfr_Description", "first text");
+        }
+
+        [Fact]
+        public void SharesAManufacturerPartBetweenTwoParts()
+        {
+            Page a = AddManufacturerPart(admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-A"), "Test Mfr", "NE555P");
+            Assert.Contains(">Test Mfr<br/>NE555P</a>", a.Body);
+            Assert.Contains("Manufactuer part already associated to part.", AddManufacturerPart(a, "Test Mfr", "NE555P").Body);
+            Assert.Contains("Manufacturer can not be blank.", AddManufacturerPart(a, "", "X1").Body);
+
+            Page b = AddManufacturerPart(admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-B"), "Test Mfr", "NE555P");
+            Assert.Contains("ComponentInfo.aspx?table=ICs&amp;originalpartnumber=IC-A\">IC-A</a>", b.Body);
+
+            Page edit = admin.Click(b, P + "cmdEditMfrPart");
+            Page edited = admin.Click(edit, P + "cmdUpdateMfrPart", "mfr_Description", "shared text");
+            Assert.Contains("value='shared text'", edited.Body);
+            Assert.Contains("value='shared text'", admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-A").Body);
+
+            Page removed = admin.Click(edited, P + "cmdRemoveMfrPart");
+            Assert.DoesNotContain(">Test Mfr<br/>NE555P</a>", removed.Body);
+            Assert.Contains(">Test Mfr<br/>NE555P</a>", admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-A").Body);
         }
     }
 }
