@@ -96,7 +96,7 @@ namespace SYDALIX.CIP
         {
             CIPPrinciple u = (CIPPrinciple)this.Page.User;
             // get user permissions
-            this.isUserAdmin = u.HasPermission(CIPPermission.Users);
+            this.isUserAdmin = u.HasPermission(CIPPermission.UserAdmin);
         }
 
         #endregion Page Load

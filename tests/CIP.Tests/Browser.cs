@@ -73,6 +73,15 @@ namespace CIP.Tests
             return values;
         }
 
+        /// <summary>The full name of the form field whose name ends with $suffix (the first one).</summary>
+        public string Name(string suffix)
+        {
+            Match m = Regex.Match(Body, "name=[\"']([^\"']*\\$" + Regex.Escape(suffix) + ")[\"']");
+            if (!m.Success)
+                throw new InvalidOperationException("No field " + suffix + " on " + Url);
+            return m.Groups[1].Value;
+        }
+
         private static string Attr(string attrs, string name)
         {
             Match m = Regex.Match(attrs, "\\b" + name + "=(\"([^\"]*)\"|'([^']*)')", RegexOptions.IgnoreCase);

@@ -24,15 +24,15 @@ namespace SYDALIX.CIP
 		{
 			CIPPrinciple principle = ((CIPPrinciple)this.Page.User);
 
-			isUserAdmin = principle.HasPermission(CIPPermission.AdministerUsers);
-			isRoleAdmin = principle.HasPermission(CIPPermission.AdministerRoles);
-			isRuleAdmin = principle.HasPermission(CIPPermission.AdministerRules);
-			isLicenseAdmin = principle.HasPermission(CIPPermission.AdministerLicenses);
-			isPreferenceAdmin = principle.HasPermission(CIPPermission.AdministerSitePreferences) ||
-								principle.HasPermission(CIPPermission.AdministerAccounts) ||
-								principle.HasPermission(CIPPermission.AdministerAlerts);
-			isDistributorAdmin = principle.HasPermission(CIPPermission.AdministerDistributors) ||
-									principle.HasPermission(CIPPermission.AdministerDistributorDataCDF);
+			isUserAdmin = principle.HasPermission(CIPPermission.UserAdmin);
+			isRoleAdmin = principle.HasPermission(CIPPermission.DefineRoles);
+			isRuleAdmin = principle.HasPermission(CIPPermission.SetRules);
+			isLicenseAdmin = principle.HasPermission(CIPPermission.LoadLicense);
+			isPreferenceAdmin = principle.HasPermission(CIPPermission.IncrementPNFormat) ||
+								principle.HasPermission(CIPPermission.CustomizeUserEditableFields) ||
+								principle.HasPermission(CIPPermission.EmailNotification);
+			isDistributorAdmin = principle.HasPermission(CIPPermission.ConfigureDistributors) ||
+									principle.HasPermission(CIPPermission.SyncDistributorData);
 
 			hasAdminAccess = isUserAdmin || isRoleAdmin || isRuleAdmin || isLicenseAdmin || isPreferenceAdmin || isDistributorAdmin;
 		}

@@ -113,7 +113,7 @@ namespace SYDALIX.CIP
         {
             CIPPrinciple user = (CIPPrinciple)this.Page.User;
 
-            isLicenseAdmin = user.HasPermission(CIPPermission.EDIT_LICENSEKEY);
+            isLicenseAdmin = user.HasPermission(CIPPermission.LoadLicense);
 
         }
      

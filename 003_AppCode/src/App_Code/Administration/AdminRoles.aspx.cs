@@ -138,7 +138,7 @@ namespace SYDALIX.CIP
         {
             CIPPrinciple user = (CIPPrinciple)this.Page.User;
  
-            isRoleAdmin = user.HasPermission(CIPPermission.ADMIN_ROLE);
+            isRoleAdmin = user.HasPermission(CIPPermission.DefineRoles);
                 
         }
 
@@ -387,7 +387,6 @@ namespace SYDALIX.CIP
         protected void RestoreReadOnlyUser_Click(object sender, EventArgs e)
         {
             List<string> permissions = new List<string>();
-            permissions.Add(CIPPermission.READ.ToString());
 
             if (Roles.Provider.RoleExists("Read Only"))
             {
@@ -405,15 +404,13 @@ namespace SYDALIX.CIP
         protected void RestoreUpdateWithDelete_Click(object sender, EventArgs e)
         {
             List<string> permissions = new List<string>();
-            permissions.Add(CIPPermission.ADD_UPDATE_PRINT.ToString());
-            permissions.Add(CIPPermission.PRINT.ToString());
-            permissions.Add(CIPPermission.READ.ToString());
-            permissions.Add(CIPPermission.DELETE.ToString());
-            permissions.Add(CIPPermission.DELETE_SUBMITTED.ToString());
-            permissions.Add(CIPPermission.SUBMIT.ToString());
-            permissions.Add(CIPPermission.UPDATE_ONLY.ToString());
-            permissions.Add(CIPPermission.UPDATE_SUBMITTED.ToString());
-            permissions.Add(CIPPermission.UPDATE_COMPLETED.ToString());
+            permissions.Add(CIPPermission.CreateFormalParts.ToString());
+            permissions.Add(CIPPermission.DeleteFormalParts.ToString());
+            permissions.Add(CIPPermission.DeleteTMPParts.ToString());
+            permissions.Add(CIPPermission.CreateTMPParts.ToString());
+            permissions.Add(CIPPermission.EditFormalParts.ToString());
+            permissions.Add(CIPPermission.EditTMPParts.ToString());
+            permissions.Add(CIPPermission.EditManufacturerParts.ToString());
 
             if (Roles.Provider.RoleExists("UpdateWithDelete"))
             {
@@ -431,12 +428,10 @@ namespace SYDALIX.CIP
         protected void RestoreUpdateWithoutDelete_Click(object sender, EventArgs e)
         {
             List<string> permissions = new List<string>();
-            permissions.Add(CIPPermission.ADD_UPDATE_PRINT.ToString());
-            permissions.Add(CIPPermission.PRINT.ToString());
-            permissions.Add(CIPPermission.READ.ToString());
-            permissions.Add(CIPPermission.UPDATE_ONLY.ToString());
-            permissions.Add(CIPPermission.UPDATE_SUBMITTED.ToString());
-            permissions.Add(CIPPermission.UPDATE_COMPLETED.ToString());
+            permissions.Add(CIPPermission.CreateFormalParts.ToString());
+            permissions.Add(CIPPermission.EditFormalParts.ToString());
+            permissions.Add(CIPPermission.EditTMPParts.ToString());
+            permissions.Add(CIPPermission.EditManufacturerParts.ToString());
 
             if (Roles.Provider.RoleExists("UpdateWithoutDelete"))
             {

@@ -94,7 +94,7 @@ namespace SYDALIX.CIP
         #region Users
         private CIPODBCMembershipUser ToUser(DataRow r)
         {
-            return new CIPODBCMembershipUser(Name, r["UserName"].ToString(), r["Email"] as string, r["Comment"] as string,
+            return new CIPODBCMembershipUser(Name, r["UserName"].ToString(), r["Email"].ToString(), r["Comment"] as string,
                 Convert.ToBoolean(r["IsApproved"]), Convert.ToBoolean(r["IsLockedOut"]), Date(r["CreationDate"]), Date(r["LastLoginDate"]),
                 Date(r["LastActivityDate"]), Date(r["LastPasswordChangedDate"]), Date(r["LastLockoutDate"]),
                 Convert.ToBoolean(r["IsLoggedOn"]), Convert.ToBoolean(r["InsertNotify"]), Convert.ToBoolean(r["UpdateNotify"]), Convert.ToBoolean(r["DeleteNotify"]));
