@@ -55,7 +55,7 @@ namespace CIP.Tests
                 string attrs = m.Groups[1].Value;
                 string type = Attr(attrs, "type") ?? "text";
                 string name = Attr(attrs, "name");
-                if (name == null || type == "submit" || type == "image" || type == "button"
+                if (name == null || type == "submit" || Regex.IsMatch(attrs, "\\bdisabled\\b")|| type == "image" || type == "button"
                     || ((type == "checkbox" || type == "radio") && !Regex.IsMatch(attrs, "\\bchecked\\b")))
                     continue;
                 values[name] = Attr(attrs, "value") ?? (type == "checkbox" ? "on" : "");

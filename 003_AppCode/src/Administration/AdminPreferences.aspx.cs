@@ -121,9 +121,9 @@ namespace SYDALIX.CIP
         void SetupPermissions()
         {
             CIPPrinciple user = (CIPPrinciple)this.Page.User;
-            this.isEmailAdmin = user.HasPermission(CIPPermission.configure_email);
-            this.isUserFieldAdmin = user.HasPermission(CIPPermission.configure_userfields);
-            this.isIncrementalPNAdmin = user.HasPermission(CIPPermission.configure_incremental_pn);
+            this.isEmailAdmin = user.HasPermission(CIPPermission.EmailNotification);
+            this.isUserFieldAdmin = user.HasPermission(CIPPermission.CustomizeUserEditableFields);
+            this.isIncrementalPNAdmin = user.HasPermission(CIPPermission.IncrementPNFormat);
         }
         protected void FillTableList(DropDownList ddlTables, ComponentTableList dtlSchema, bool bNoBlank)
         {
