@@ -170,7 +170,7 @@ namespace SYDALIX.CIP
 
                     ruleField = brRule.Field;
 
-
+                    litRuleField.Text = "";
                     BuildFieldDropDown(litRuleField, "ddlRuleField", brRule.Field, false, true, "", true);
 
                     ddlBlockDelim.SelectedValue = brRule.BlockDelimiter;
@@ -200,6 +200,7 @@ namespace SYDALIX.CIP
                     litRuleID.Text = "New Rule";
                     txtRuleID.Text = "-1";
                     ruleField = "";
+                    litRuleField.Text = "";
                     BuildFieldDropDown(litRuleField, "ddlRuleField", ruleField, false, true, "", true);
                     ddlBlockDelim.SelectedValue = "";
                     txtNumBlocks.Text = "1";
@@ -292,7 +293,7 @@ namespace SYDALIX.CIP
         {
             CIPPrinciple user = (CIPPrinciple)this.Page.User;
 
-            isRuleAdmin = user.HasPermission(CIPPermission.RULEADMIN);
+            isRuleAdmin = user.HasPermission(CIPPermission.SetRules);
         }
 
         override protected void OnInit(EventArgs e)

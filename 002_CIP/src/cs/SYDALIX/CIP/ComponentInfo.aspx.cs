@@ -229,7 +229,7 @@ namespace SYDALIX.CIP
 
             // Creat the build rules object
             buildRules = new BuildRuleList();
-            buildRules.Load(currentTable.name);
+            buildRules.Load(currentTable.id);
             isRuleInvoked = false;
 
             for (int i = 0; i < arrFormKeys.GetUpperBound(0) + 1; i++)
