@@ -1971,7 +1971,7 @@ namespace SYDALIX.CIP
         protected void historyLinkButton_Click(object sender, EventArgs e)
         {
             string strPartNumber = OriginalPartNumber.Value;
-            string category = TableName;
+            string category = currentTable.id;
 
             Response.Redirect("ComponentHistory.aspx?category=" + HttpUtility.HtmlEncode(category) +
                                 "&componentpn=" + HttpUtility.HtmlEncode(strPartNumber), true);
@@ -1980,7 +1980,7 @@ namespace SYDALIX.CIP
         protected void mfrHistoryLinkButton_Click(object sender, EventArgs e)
         {
             string strPartNumber = OriginalPartNumber.Value;
-            string category = TableName;
+            string category = currentTable.id;
 
             string manufacturer = GetParam(ConvertFieldIdToHtmlId(Global.Configuration.ManufacturerNameField,
                                                                   MFRPK_PREFIX));
