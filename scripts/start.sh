@@ -8,7 +8,7 @@ cd "$ROOT"
 cip_start_db
 cip_load_db cip
 sed "s#RUN#$RUN#g; s#WEB#$ROOT/web#g" scripts/nginx/site.conf >"$RUN/nginx.conf"
-(fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >"$RUN/fastcgi.log" 2>&1 & echo $! >"$RUN/fastcgi.pid")
+(MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >"$RUN/fastcgi.log" 2>&1 & echo $! >"$RUN/fastcgi.pid")
 (nginx -c "$RUN/nginx.conf" >"$RUN/nginx.log" 2>&1 & echo $! >"$RUN/nginx.pid.start")
 for _ in $(seq 60); do curl -sf -o /dev/null http://127.0.0.1:8080/Login.aspx && break; sleep 1; done
 echo "CIP-E is at http://127.0.0.1:8080/"

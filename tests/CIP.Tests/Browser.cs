@@ -135,6 +135,20 @@ namespace CIP.Tests
             return Send("POST", page.Url, body, "application/x-www-form-urlencoded");
         }
 
+        /// <summary>Posts the page's form as multipart/form-data with a file and a clicked button.</summary>
+        public Page Upload(Page page, string fileField, string fileName, string content, string button)
+        {
+            const string boundary = "----cipboundary";
+            Dictionary<string, string> values = page.FormValues();
+            values[button] = "Upload";
+            var body = new System.Text.StringBuilder();
+            foreach (var v in values)
+                body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + v.Key + "\"\r\n\r\n" + v.Value + "\r\n");
+            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: text/csv\r\n\r\n" + content + "\r\n");
+            body.Append("--" + boundary + "--\r\n");
+            return Send("POST", page.Url, body.ToString(), "multipart/form-data; boundary=" + boundary);
+        }
+
         /// <summary>Raises a postback event (a link, a sortable header, an auto-postback list), with some fields filled in.</summary>
         public Page PostBack(Page page, string target, params string[] fieldsAndValues)
         {

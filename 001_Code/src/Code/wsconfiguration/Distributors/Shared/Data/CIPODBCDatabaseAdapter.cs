@@ -341,7 +341,29 @@ namespace SYDALIX.CIP
             return Query(string.Join(" UNION ALL ", selects.ToArray()) + " ORDER BY " + order, values.ToArray());
         }
 
-        public DataTable AdvancedExport(ref DataTable baseTable, string partNumberField, List<SearchField> fields) { throw Later("advanced BOM export"); }
+        /// <summary>
+        /// Adds the CIP fields (after fields[0], the part number field) to each row of the BOM, looked up by the
+        /// part number in its partNumberField column; a part that CIP does not know leaves them empty.
+        /// </summary>
+        public DataTable AdvancedExport(ref DataTable baseTable, string partNumberField, List<SearchField> fields)
+        {
+            SearchQuery query = new SearchQuery("", "All");
+            query.Fields.AddRange(fields.GetRange(1, fields.Count - 1));
+            DataTable parts = AdvancedSearch(query);
+            int first = baseTable.Columns.Count;
+            foreach (DataColumn column in parts.Columns)
+                if (column.Ordinal > 1)
+                    baseTable.Columns.Add(baseTable.Columns.Contains(column.ColumnName) ? "CIP " + column.ColumnName : column.ColumnName);
+            foreach (DataRow row in baseTable.Rows)
+                foreach (DataRow part in parts.Rows)
+                    if (part[1].ToString().Equals(row[partNumberField].ToString(), StringComparison.InvariantCultureIgnoreCase))
+                    {
+                        for (int i = 2; i < parts.Columns.Count; i++)
+                            row[first + i - 2] = part[i];
+                        break;
+                    }
+            return baseTable;
+        }
         #endregion
 
         #region Rule functions
