@@ -3,4 +3,4 @@
 set -euo pipefail
 export DEBIAN_FRONTEND=noninteractive
 apt-get update -qq
-apt-get install -y -qq mono-complete mariadb-server unixodbc odbc-mariadb nginx-light mono-fastcgi-server4 >/dev/null
+apt-get install -y -qq mono-complete mariadb-server unixodbc odbc-mariadb nginx-light mono-fastcgi-server4 xvfb xauth >/dev/null
