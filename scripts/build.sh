@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds the site into web/bin/.
+# Builds the site into web/bin/ and the database install utility into 007_DatabaseInstallUtility/bin/.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build CIP.csproj -nologo -v q -clp:ErrorsOnly
+dotnet build 007_DatabaseInstallUtility -nologo -v q -clp:ErrorsOnly
