@@ -1,5 +1,5 @@
-# Sourced by the other scripts: starts MariaDB when it is not running and gives the site's user access.
-# DB_NAME names the database; cip_load_db loads sql/cip.sql into it.
+# Sourced by the other scripts: starts MariaDB when it is not running and gives the site's user access;
+# cip_load_db loads sql/cip.sql into a database; cip_serve serves a site folder with fastcgi-mono-server4 behind nginx.
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 RUN="$ROOT/.run"
 mkdir -p "$RUN"
@@ -22,4 +22,22 @@ cip_load_db() {  # $1 = database name; $2 = "fresh" to drop it first
     mariadb -e "CREATE DATABASE \`$1\`"
     mariadb "$1" <"$ROOT/sql/cip.sql"
   fi
+}
+
+cip_serve() {  # $1 = name, $2 = site folder, $3 = port, $4 = FastCGI port; records the process ids in .run/
+  sed "s#@RUN@#$RUN#g; s#@WEB@#$2#g; s#@NAME@#$1#g; s#@FCGI@#$4#g; s#@PORT@#$3#g" "$ROOT/scripts/nginx/site.conf" >"$RUN/$1-nginx.conf"
+  (MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$2" /socket=tcp:127.0.0.1:$4 >"$RUN/$1-fastcgi.log" 2>&1 & echo $! >"$RUN/$1-fastcgi.pid")
+  (nginx -c "$RUN/$1-nginx.conf" >"$RUN/$1-nginx.log" 2>&1 & echo $! >"$RUN/$1-nginx.pid.start")
+}
+
+cip_wait() {  # $1 = URL that must answer
+  for _ in $(seq 90); do curl -sf -o /dev/null "$1" && return 0; sleep 1; done
+  echo "no answer from $1" >&2; return 1
+}
+
+# The distributor stand-ins (stubs/distributors) on 127.0.0.1:8081.
+cip_start_standins() {
+  curl -sf -o /dev/null http://127.0.0.1:8081/Mouser.asmx && return 0
+  cip_serve standins "$ROOT/stubs/distributors" 8081 9001
+  cip_wait http://127.0.0.1:8081/Mouser.asmx
 }

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-using SYDALIX.CIP.DistributorSearch.Arrow;
+// Arrow: restored with its distributor search
+//using SYDALIX.CIP.DistributorSearch.Arrow;
 using SYDALIX.CIP.DistributorSearch.DigiKey;
 using SYDALIX.CIP.DistributorSearch.Future;
 using SYDALIX.CIP.DistributorSearch.Mouser;
@@ -19,11 +20,15 @@ namespace SYDALIX.CIP.DistributorSearch {
 
         static DistributorSearchFactory() {
             searchEngines = new List<IDistributorSearch>();
-            searchEngines.Add(new ArrowSearch());
-            searchEngines.Add(new DigiKeySearch());
-            searchEngines.Add(new FutureSearch());
+            // Arrow: restored with its distributor search
+            //searchEngines.Add(new ArrowSearch());
+            // DigiKey: restored with its distributor search
+            //searchEngines.Add(new DigiKeySearch());
+            // Future Electronics: restored with its distributor search
+            //searchEngines.Add(new FutureSearch());
             searchEngines.Add(new MouserSearch());
-            searchEngines.Add(new PremierSearch());
+            // Premier Farnell / Newark: restored with its distributor search
+            //searchEngines.Add(new PremierSearch());
         }
 
         public static IDistributorSearch CreateDistributorSearch(string distributor) {

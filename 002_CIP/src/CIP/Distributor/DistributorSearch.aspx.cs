@@ -152,7 +152,7 @@ public partial class DistributorSearch : System.Web.UI.Page
     private void SetupPermissions()
     {
         CIPPrinciple user = (CIPPrinciple)Page.User;
-        canCreateTMPParts = user.HasPermission(CIPPermission.AddComponent) || user.HasPermission(CIPPermission.AllFunctionality);
+        canCreateTMPParts = user.HasPermission(CIPPermission.CreateTMPParts) || user.HasPermission(CIPPermission.CreateFormalParts);
     }
 
     protected void SetupSearch()
@@ -185,7 +185,7 @@ public partial class DistributorSearch : System.Web.UI.Page
                 }
                 else
                 {
-                    if (search.SupportedSearchFunctions.Contains(SearchFunctions.MfrPartNum) == false)
+                    if (search.SupportedSearchFunctions.Contains(SearchFunctions.ManufacturerPartNumber) == false)
                     {
                         distributorListItem.Enabled = false;
                         distributorListItem.Selected = false;
@@ -213,7 +213,7 @@ public partial class DistributorSearch : System.Web.UI.Page
                     }
                     else if (item.Value.Equals("Manufacturer Part Number", StringComparison.CurrentCultureIgnoreCase))
                     {
-                        if (search.SupportedSearchFunctions.Contains(SearchFunctions.MfrPartNum) == false)
+                        if (search.SupportedSearchFunctions.Contains(SearchFunctions.ManufacturerPartNumber) == false)
                             item.Enabled = false;
                     }
                 }
@@ -575,7 +575,7 @@ public partial class DistributorSearch : System.Web.UI.Page
         int totalMatches = 0;
         int startIndex = 0;
         int maxResults = DEFAULT_MAXIMUM_RESULTS;
-        RoHSType rohsType = RoHSType.Any;
+        RoHSType rohsType = RoHSType.None;
         
         DataTable dt = new DataTable();
         search_error.Text = "";
@@ -605,13 +605,13 @@ public partial class DistributorSearch : System.Web.UI.Page
                             switch (arrowRoHSButtons.SelectedItem.Text)
                             {
                                 case "eurohos":
-                                    rohsType = RoHSType.Eurohos;
+                                    rohsType = RoHSType.EU_RoHS;
                                     break;
                                 case "chinarohs":
-                                    rohsType = RoHSType.Chinarohs;
+                                    rohsType = RoHSType.CH_RoHS;
                                     break;
                                 default:
-                                    rohsType = RoHSType.Compliant;
+                                    rohsType = RoHSType.GenericRoHS;
                                     break;
                             }
                         }
@@ -621,13 +621,13 @@ public partial class DistributorSearch : System.Web.UI.Page
                             engine.SupportsRoHSCompliant && rohs_cb.Checked,
                             rohsType,
                             engine.SupportsLeadFree && leadfree_cb.Checked,
-                            out resultsReturned, out totalMatches);
+                            out totalMatches, out resultsReturned);
                         dt.Merge(newDT, true, MissingSchemaAction.Add);
                     }
                     else
                     {
                         moreComing = false;
-                        DataTable newDT = engine.ManufacturerPartNumberSearch(search_tb.Text, out resultsReturned, out totalMatches);
+                        DataTable newDT = engine.ManufacturerPartNumberSearch(search_tb.Text, out totalMatches, out resultsReturned);
                         dt.Merge(newDT, true, MissingSchemaAction.Add);
                     }
                 }
@@ -922,7 +922,7 @@ public partial class DistributorSearch : System.Web.UI.Page
             int foundTable = -1;
             for (int i = 0; i < Global.Configuration.ComponentTables.Count; i++)
             {
-                if (Global.Configuration.ComponentTables[i].name.Equals(strComponentTable))
+                if (Global.Configuration.ComponentTables[i].id.Equals(strComponentTable))
                 {
                     foundTable = i;
                     break;
@@ -1064,7 +1064,7 @@ public partial class DistributorSearch : System.Web.UI.Page
             List<FieldMapping> mappings = config.FindFieldMappingsForTable(strComponentTable);
             for (int i = 0; i < Global.Configuration.ComponentTables.Count; i++)
             {
-                if (Global.Configuration.ComponentTables[i].name.Equals(strComponentTable))
+                if (Global.Configuration.ComponentTables[i].id.Equals(strComponentTable))
                 {
                     foundTable = i;
                     break;

@@ -35,6 +35,14 @@ namespace SYDALIX.CIP
         }
 
         /// <summary>
+        /// Gets the field with this ID, or null.
+        /// </summary>
+        public DataField GetDataFieldByID(string id)
+        {
+            return this.Find(delegate(DataField f) { return f.id == id; });
+        }
+
+        /// <summary>
         /// Gets the fields that the users may customize.
         /// </summary>
         public DataFieldList GetUserEditableFields()

@@ -590,8 +590,23 @@ namespace SYDALIX.CIP
             return Strings(Query("SELECT " + Quote(Global.Configuration.ComponentTables[category].primaryKeyField.id) + " FROM " + Quote(category)));
         }
 
-        public DataTable SelectUniqueSymbolsFromTable(string table, string symbolField, string defaulSymbol) { throw Later("distributor search"); }
-        public DataTable SelectUniqueFootprintsFromTable(string table, string footprintField, string defaulFootprint) { throw Later("distributor search"); }
+        /// <summary>
+        /// The distinct non-empty values of a field of a component table, in a column named after the field.
+        /// </summary>
+        private DataTable SelectUniqueValues(string table, string field)
+        {
+            return Query("SELECT DISTINCT " + Quote(field) + " FROM " + Quote(table) + " WHERE IFNULL(" + Quote(field) + ", '') <> '' ORDER BY 1");
+        }
+
+        public DataTable SelectUniqueSymbolsFromTable(string table, string symbolField, string defaulSymbol)
+        {
+            return SelectUniqueValues(table, symbolField);
+        }
+
+        public DataTable SelectUniqueFootprintsFromTable(string table, string footprintField, string defaulFootprint)
+        {
+            return SelectUniqueValues(table, footprintField);
+        }
 
         /// <summary>
         /// The part number prefix followed by the number after the highest one in use, zero-padded to the width.

@@ -9,7 +9,8 @@ namespace SYDALIX.CIP.DistributorSearch
     {
         Standard,
         Attribute,
-        Empty
+        Empty,
+        Image
     }
 
     public enum RoHSType
