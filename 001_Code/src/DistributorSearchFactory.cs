@@ -22,8 +22,7 @@ namespace SYDALIX.CIP.DistributorSearch {
             searchEngines = new List<IDistributorSearch>();
             // Arrow: restored with its distributor search
             //searchEngines.Add(new ArrowSearch());
-            // DigiKey: restored with its distributor search
-            //searchEngines.Add(new DigiKeySearch());
+            searchEngines.Add(new DigiKeySearch());
             // Future Electronics: restored with its distributor search
             //searchEngines.Add(new FutureSearch());
             searchEngines.Add(new MouserSearch());

@@ -8,6 +8,13 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
         public DigiKeyResultsHelper()
         {
         }
+
+        // Trailing zeros are trimmed from the decimals only ("100" stays "100").
+        private static string TrimPrice(decimal price)
+        {
+            string priceText = price.ToString();
+            return priceText.Contains(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator) ? priceText.TrimEnd('0') : priceText;
+        }
         public object GetProductAttributeValue(string name, object resultSet)
         {
             DigiKeyConfiguration c = DigiKeyConfiguration.LoadFromConfiguration();
@@ -118,7 +125,7 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
                             }
                             if (price != null)
                             {
-                                value = c.Currency + " " + price.UnitPrice.ToString().TrimEnd('0');
+                                value = c.Currency + " " + TrimPrice(price.UnitPrice);
                             }
                         }
                         break;
@@ -133,7 +140,7 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
                                 {
                                     value += ", ";
                                 }
-                                value += part.Pricing.PriceBreakList[i].UnitPrice.ToString().TrimEnd('0');
+                                value += TrimPrice(part.Pricing.PriceBreakList[i].UnitPrice);
                                 if (i == (part.Pricing.PriceBreakList.Length - 1))
                                 {
                                     value += String.Format(" ({0}+)", part.Pricing.PriceBreakList[i].BreakQuantity);

@@ -1,0 +1,10 @@
+// Stand-in for Microsoft.Web.Services3 (WSE 3.0), which no package registry serves: the base class of the
+// DigiKey proxies.  It adds no WS-Security processing: the calls are plain SOAP 1.1 through SoapHttpClientProtocol.
+using System.Web.Services.Protocols;
+
+namespace Microsoft.Web.Services3
+{
+    public class WebServicesClientProtocol : SoapHttpClientProtocol
+    {
+    }
+}
