@@ -162,8 +162,11 @@ namespace CIP.Tests
         public Page Click(Page page, string button, params string[] fieldsAndValues)
         {
             var changes = new Dictionary<string, string>();
-            Match m = Regex.Match(page.Body, "<input[^>]*name=\"" + Regex.Escape(button) + "\"[^>]*value=\"([^\"]*)\"|<input[^>]*value=\"([^\"]*)\"[^>]*name=\"" + Regex.Escape(button) + "\"");
-            changes[button] = m.Success ? WebUtility.HtmlDecode(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value) : button;
+            string name = "name=[\"']" + Regex.Escape(button) + "[\"']";
+            Match m = Regex.Match(page.Body, "<input[^>]*" + name + "[^>]*value=\"([^\"]*)\"|<input[^>]*value=\"([^\"]*)\"[^>]*" + name);
+            if (!m.Success)
+                throw new InvalidOperationException("No button " + button + " on " + page.Url);
+            changes[button] = WebUtility.HtmlDecode(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
             for (int i = 0; i < fieldsAndValues.Length; i += 2)
                 changes[fieldsAndValues[i]] = fieldsAndValues[i + 1];
             return Post(page, changes);

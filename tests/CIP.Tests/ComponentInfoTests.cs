@@ -19,6 +19,13 @@ namespace CIP.Tests
             TestDatabase.Execute("INSERT INTO ICs (PART_NUMBER, `Value`, Description) VALUES ('IC-A', '555', 'timer'), ('IC-B', '741', 'op amp'), ('IC-C', '7805', 'regulator')");
         }
 
+        /// <summary>The form for a new part in the table (a table without parts opens with it).</summary>
+        public static Page NewPartForm(Browser browser, string table)
+        {
+            Page page = browser.Get("ComponentInfo.aspx?table=" + table);
+            return page.Body.Contains("name=\"" + P + "cmdNewPart\"") ? browser.Click(page, P + "cmdNewPart") : page;
+        }
+
         public static string Shown(Page page)
         {
             return page.FormValues()[P + "OriginalPartNumber"];
@@ -62,7 +69,7 @@ namespace CIP.Tests
         public void AddWithNewPartNumberTakesTheNextNumber()
         {
             TestDatabase.Execute("INSERT INTO ICs (PART_NUMBER) VALUES ('PN00000900'), ('PN901')");
-            Page form = admin.Click(admin.Get("ComponentInfo.aspx?table=ICs"), P + "cmdNewPart");
+            Page form = ComponentInfoTests.NewPartForm(admin, "ICs");
             Page added = admin.Click(form, P + "cmdAddWithNewPN", "pd_Value", "new");
             Assert.Equal("PN00000901", Shown(added));
             Assert.Equal("new", TestDatabase.Scalar("SELECT `Value` FROM ICs WHERE PART_NUMBER = 'PN00000901'"));
@@ -71,7 +78,7 @@ namespace CIP.Tests
         [Fact]
         public void RefusesABlankOrUsedPartNumber()
         {
-            Page form = admin.Click(admin.Get("ComponentInfo.aspx?table=ICs"), P + "cmdNewPart");
+            Page form = ComponentInfoTests.NewPartForm(admin, "ICs");
             Assert.Contains("Part Number can not be blank.", admin.Click(form, P + "cmdAddPart", "pd_PART_NUMBER", " ").Body);
             Assert.Contains("The Part Number &#39;IC-A&#39; is already in use.", admin.Click(form, P + "cmdAddPart", "pd_PART_NUMBER", "IC-A").Body.Replace("'", "&#39;"));
         }
@@ -83,7 +90,7 @@ namespace CIP.Tests
             TestDatabase.Execute("REPLACE INTO Properties (Property, Value) VALUES ('EmailEnabled', 'True'), ('InsertAlias', 'parts@example.com')");
             try
             {
-                Page form = admin.Click(admin.Get("ComponentInfo.aspx?table=ICs"), P + "cmdNewPart");
+                Page form = ComponentInfoTests.NewPartForm(admin, "ICs");
                 admin.Click(form, P + "cmdAddPart", "pd_PART_NUMBER", "IC-MAIL");
                 Assert.Equal("CIP Notification: IC-MAIL Created", TestDatabase.Scalar("SELECT Subject FROM MailQueue WHERE MailType = 'Insert'"));
                 Assert.Equal("parts@example.com", TestDatabase.Scalar("SELECT Recipients FROM MailQueue WHERE MailType = 'Insert'"));

@@ -34,7 +34,7 @@ namespace CIP.Tests
         [Fact]
         public void ShowsEachVersionOfAPartWithItsChangesAndReturns()
         {
-            Page form = admin.Click(admin.Get("ComponentInfo.aspx?table=ICs"), P + "cmdNewPart");
+            Page form = ComponentInfoTests.NewPartForm(admin, "ICs");
             Page part = Edit(Edit(admin.Click(form, P + "cmdAddPart", "pd_PART_NUMBER", "HIST-1", "pd_Value", "one"), "two"), "three");
             Page history = admin.PostBack(part, P + "historyLinkButton");
             Assert.Equal("/ComponentHistory.aspx?category=ICs&componentpn=HIST-1", history.Response.Location);

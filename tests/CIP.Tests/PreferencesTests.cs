@@ -15,7 +15,7 @@ namespace CIP.Tests
             try
             {
                 admin.Click(prefs, prefs.Name("updatePNConfig"), prefs.Name("pnPrefixTextBox"), "CAP", prefs.Name("pnWidthTextBox"), "5");
-                Page form = admin.Click(admin.Get("ComponentInfo.aspx?table=ICs"), "ctl00$ContentPlaceHolder1$cmdNewPart");
+                Page form = ComponentInfoTests.NewPartForm(admin, "ICs");
                 Page added = admin.Click(form, "ctl00$ContentPlaceHolder1$cmdAddWithNewPN");
                 Assert.Equal("CAP00001", ComponentInfoTests.Shown(added));
             }

@@ -21,8 +21,10 @@ namespace CIP.Tests
         {
             Page form = admin.Click(admin.Get("AdminRules.aspx"), "cmdNew");
             form = admin.Click(form, "cmdAction_Add");
-            form = admin.Click(form, "cmdAction_Add", "ddlBlock_1_Type", "if");
-            form = admin.Click(form, "cmdAction_Block_2_Add", "ddlBlock_2_Type", "switch");
+            form = admin.PostBack(form, "ddlBlock_1_Type", "ddlBlock_1_Type", "if");
+            form = admin.Click(form, "cmdAction_Add");
+            form = admin.PostBack(form, "ddlBlock_2_Type", "ddlBlock_2_Type", "switch");
+            form = admin.Click(form, "cmdAction_Block_2_Add");
             admin.Click(form, A + "cmdUpdate", A + "ddlRuleTable", "ICs", "ddlRuleField", "Description", A + "ddlBlockDelim", "|",
                 "chkblock_0_FieldValue", "on", "txtBlock_0_Value", "Value",
                 "ddlBlock_1_Source", "Part Type", "ddlBlock_1_Condition", "contains", "txtBlock_1_Compare", "linear", "txtBlock_1_Value", "LIN",

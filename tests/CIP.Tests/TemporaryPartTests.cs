@@ -25,7 +25,7 @@ namespace CIP.Tests
         [Fact]
         public void AddsAndCopiesTemporaryPartsListedWithUserAndTime()
         {
-            Page form = admin.Click(admin.Get("ComponentInfo.aspx?table=ICs"), P + "cmdNewPart");
+            Page form = ComponentInfoTests.NewPartForm(admin, "ICs");
             Page added = admin.Click(form, P + "cmdAddAsTmp", "pd_Value", "tl431");
             string tmp = ComponentInfoTests.Shown(added);
             Assert.Matches("^TMP\\d+$", tmp);
@@ -44,7 +44,7 @@ namespace CIP.Tests
         [Fact]
         public void AssigningATemporaryPartRemovesItAndListsTheAssignment()
         {
-            Page form = admin.Click(admin.Get("ComponentInfo.aspx?table=ICs"), P + "cmdNewPart");
+            Page form = ComponentInfoTests.NewPartForm(admin, "ICs");
             string tmp = ComponentInfoTests.Shown(admin.Click(form, P + "cmdAddAsTmp", "pd_Value", "x"));
             Page page = admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=" + tmp);
             Page assigned = admin.Click(page, P + "cmdAssignTmpPrt", P + "ddlAssignPartNumber", "0");

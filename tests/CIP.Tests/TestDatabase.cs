@@ -23,7 +23,8 @@ namespace CIP.Tests
             using (OdbcConnection connection = new OdbcConnection(ConnectionString))
             {
                 connection.Open();
-                new OdbcCommand(sql, connection).ExecuteNonQuery();
+                using (OdbcCommand command = new OdbcCommand(sql, connection))
+                    command.ExecuteNonQuery();
             }
         }
 
@@ -32,7 +33,8 @@ namespace CIP.Tests
             using (OdbcConnection connection = new OdbcConnection(ConnectionString))
             {
                 connection.Open();
-                return new OdbcCommand(sql, connection).ExecuteScalar();
+                using (OdbcCommand command = new OdbcCommand(sql, connection))
+                    return command.ExecuteScalar();
             }
         }
     }

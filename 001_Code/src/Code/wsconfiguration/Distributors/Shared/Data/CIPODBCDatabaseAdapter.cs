@@ -51,21 +51,37 @@ namespace SYDALIX.CIP
         {
             DataTable table = new DataTable();
             using (OdbcConnection connection = Open())
-            using (OdbcDataAdapter adapter = new OdbcDataAdapter(Command(connection, sql, values)))
+            using (OdbcCommand command = Command(connection, sql, values))
+            using (OdbcDataAdapter adapter = new OdbcDataAdapter(command))
                 adapter.Fill(table);
             return table;
+        }
+
+        internal static int Execute(OdbcConnection connection, OdbcTransaction transaction, string sql, params object[] values)
+        {
+            using (OdbcCommand command = Command(connection, sql, values))
+            {
+                command.Transaction = transaction;
+                return command.ExecuteNonQuery();
+            }
         }
 
         internal int Execute(string sql, params object[] values)
         {
             using (OdbcConnection connection = Open())
-                return Command(connection, sql, values).ExecuteNonQuery();
+                return Execute(connection, null, sql, values);
+        }
+
+        internal static object Scalar(OdbcConnection connection, string sql, params object[] values)
+        {
+            using (OdbcCommand command = Command(connection, sql, values))
+                return command.ExecuteScalar();
         }
 
         internal object Scalar(string sql, params object[] values)
         {
             using (OdbcConnection connection = Open())
-                return Command(connection, sql, values).ExecuteScalar();
+                return Scalar(connection, sql, values);
         }
 
         private static NotImplementedException Later(string part)
@@ -114,11 +130,7 @@ namespace SYDALIX.CIP
             {
                 OdbcTransaction transaction = connection.BeginTransaction();
                 foreach (string name in new string[] { "CIPInformationFields", "CIPInformationTables" })
-                {
-                    OdbcCommand delete = Command(connection, "DELETE FROM " + name);
-                    delete.Transaction = transaction;
-                    delete.ExecuteNonQuery();
-                }
+                    Execute(connection, transaction, "DELETE FROM " + name);
                 foreach (string name in new string[] { "CIPInformationTables", "CIPInformationFields" })
                 {
                     DataTable table = cipConfiguration.Tables[name];
@@ -128,11 +140,7 @@ namespace SYDALIX.CIP
                     string sql = "INSERT INTO " + name + " (" + string.Join(", ", columns.ToArray()) + ") VALUES (" +
                         string.Join(", ", new List<string>(columns.ConvertAll(c => "?")).ToArray()) + ")";
                     foreach (DataRow row in table.Rows)
-                    {
-                        OdbcCommand insert = Command(connection, sql, row.ItemArray);
-                        insert.Transaction = transaction;
-                        insert.ExecuteNonQuery();
-                    }
+                        Execute(connection, transaction, sql, row.ItemArray);
                 }
                 transaction.Commit();
             }
@@ -749,14 +757,14 @@ namespace SYDALIX.CIP
         {
             using (OdbcConnection connection = Open())
             {
-                Command(connection, "INSERT INTO PartHistory (Kind, Key1, Key2, UserName, ChangeTime, Action) VALUES (?, ?, ?, ?, ?, ?)",
-                    kind, key1, key2, CurrentUser, DateTime.Now, action).ExecuteNonQuery();
-                object id = Command(connection, "SELECT LAST_INSERT_ID()").ExecuteScalar();
+                Execute(connection, null, "INSERT INTO PartHistory (Kind, Key1, Key2, UserName, ChangeTime, Action) VALUES (?, ?, ?, ?, ?, ?)",
+                    kind, key1, key2, CurrentUser, DateTime.Now, action);
+                object id = Scalar(connection, "SELECT LAST_INSERT_ID()");
                 if (part.Rows.Count == 0)
                     return;
                 foreach (DataColumn column in part.Columns)
-                    Command(connection, "INSERT INTO PartHistoryValues (HistoryID, Ord, Field, Value) VALUES (?, ?, ?, ?)",
-                        id, column.Ordinal, column.ColumnName, part.Rows[0][column]).ExecuteNonQuery();
+                    Execute(connection, null, "INSERT INTO PartHistoryValues (HistoryID, Ord, Field, Value) VALUES (?, ?, ?, ?)",
+                        id, column.Ordinal, column.ColumnName, part.Rows[0][column]);
             }
         }
 
