@@ -26,8 +26,7 @@ namespace SYDALIX.CIP.DistributorSearch {
             // Future Electronics: restored with its distributor search
             //searchEngines.Add(new FutureSearch());
             searchEngines.Add(new MouserSearch());
-            // Premier Farnell / Newark: restored with its distributor search
-            //searchEngines.Add(new PremierSearch());
+            searchEngines.Add(new PremierSearch());
         }
 
         public static IDistributorSearch CreateDistributorSearch(string distributor) {

@@ -8,3 +8,8 @@ namespace Microsoft.Web.Services3
     {
     }
 }
+
+// The namespace of WSE's security tokens, which PremierResultsHelper imports; the stand-in adds no tokens.
+namespace Microsoft.Web.Services3.Security
+{
+}

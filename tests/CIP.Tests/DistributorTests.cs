@@ -52,6 +52,8 @@ namespace CIP.Tests
         {
             Page chosen = browser.PostBack(details, P + "TempTable", P + "TempTable", table);
             Page added = browser.Click(chosen, P + "addButton");
+            if (added.Body.Contains(P + "continue_btn"))  // the manufacturer part is in CIP already: keep its common data
+                added = browser.Click(added, P + "continue_btn");
             Assert.Equal(302, added.Response.Status);
             Assert.Contains("tmppartcreated=true", added.Response.Location);
             return Regex.Match(added.Response.Location, "originalpartnumber=([^&]*)").Groups[1].Value;

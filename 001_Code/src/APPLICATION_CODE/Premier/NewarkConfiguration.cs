@@ -78,6 +78,9 @@ namespace SYDALIX.CIP.DistributorSearch.Premier
                     }
                     _uniqueInstance = NewarkConfiguration.Load(path);
                     _uniqueInstance.Country = country;
+                    // The country sets the service and image addresses: settings in Web.config apply after it.
+                    _uniqueInstance.SearchServiceUrl = ConfigurationManager.AppSettings["PremierFarnellServiceUrl"] ?? _uniqueInstance.SearchServiceUrl;
+                    _uniqueInstance.ImageURL = ConfigurationManager.AppSettings["PremierFarnellImageUrl"] ?? _uniqueInstance.ImageURL;
                     _uniqueInstance.CustomerID = Global.dbAdapter.GetProperty(DB_CUSTOMER_ID_PROPERTY, SYDALIX_CUSTOMER_ID);
                     _uniqueInstance.CustomerKey = Global.dbAdapter.GetProperty(DB_CUSTOMER_KEY_PROPERTY, SYDALIX_CUSTOMER_KEY);
                 }
