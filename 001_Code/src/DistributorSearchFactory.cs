@@ -23,8 +23,7 @@ namespace SYDALIX.CIP.DistributorSearch {
             // Arrow: restored with its distributor search
             //searchEngines.Add(new ArrowSearch());
             searchEngines.Add(new DigiKeySearch());
-            // Future Electronics: restored with its distributor search
-            //searchEngines.Add(new FutureSearch());
+            searchEngines.Add(new FutureSearch());
             searchEngines.Add(new MouserSearch());
             searchEngines.Add(new PremierSearch());
         }

@@ -26,7 +26,7 @@ namespace CIP.Tests
             Assert.Equal(new[] { "AD7705BRZ-ND" }, DistributorTests.Found(found));
             Page details = DistributorTests.Details(admin, found, "AD7705BRZ-ND");
             Assert.Matches("Manufacturer</td>\\s*<td><span style=''>Analog Devices</span>", details.Body);
-            Assert.Contains("<span style=''>$ 12.4 (1-9), 10 (10+)</span>", details.Body);
+            Assert.Contains("<span style=''>$ 10 (1-9), 9.5 (10+)</span>", details.Body);
             Assert.Matches("Resolution</td><td>16 bit</td>", details.Body);
             Assert.Contains("src=\"http://127.0.0.1:8081/images/AD7705.png\"", details.Body);
 

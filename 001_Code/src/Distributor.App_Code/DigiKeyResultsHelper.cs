@@ -8,13 +8,6 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
         public DigiKeyResultsHelper()
         {
         }
-
-        // Trailing zeros are trimmed from the decimals only ("100" stays "100").
-        private static string TrimPrice(decimal price)
-        {
-            string priceText = price.ToString();
-            return priceText.Contains(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator) ? priceText.TrimEnd('0') : priceText;
-        }
         public object GetProductAttributeValue(string name, object resultSet)
         {
             DigiKeyConfiguration c = DigiKeyConfiguration.LoadFromConfiguration();
@@ -125,7 +118,7 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
                             }
                             if (price != null)
                             {
-                                value = c.Currency + " " + TrimPrice(price.UnitPrice);
+                                value = c.Currency + " " + PriceFormat.TrimZeros(price.UnitPrice);
                             }
                         }
                         break;
@@ -140,7 +133,7 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
                                 {
                                     value += ", ";
                                 }
-                                value += TrimPrice(part.Pricing.PriceBreakList[i].UnitPrice);
+                                value += PriceFormat.TrimZeros(part.Pricing.PriceBreakList[i].UnitPrice);
                                 if (i == (part.Pricing.PriceBreakList.Length - 1))
                                 {
                                     value += String.Format(" ({0}+)", part.Pricing.PriceBreakList[i].BreakQuantity);

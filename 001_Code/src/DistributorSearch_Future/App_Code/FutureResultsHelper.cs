@@ -185,7 +185,7 @@ namespace SYDALIX.CIP.DistributorSearch.Future
 
                                     if (lowest != null)
                                     {
-                                        result = "$ " + lowest.Price.ToString().TrimEnd('0');
+                                        result = "$ " + PriceFormat.TrimZeros(lowest.Price);
                                     }
                                 }
                             }
@@ -417,7 +417,7 @@ namespace SYDALIX.CIP.DistributorSearch.Future
 
                                     if (lowest != null)
                                     {
-                                        result = "$ " + lowest.Price.ToString().TrimEnd('0');
+                                        result = "$ " + PriceFormat.TrimZeros(lowest.Price);
                                     }
                                 }
                             }
@@ -661,7 +661,7 @@ namespace SYDALIX.CIP.DistributorSearch.Future
 
                                     if (lowest != null)
                                     {
-                                        result = "$ " + lowest.Price.ToString().TrimEnd('0');
+                                        result = "$ " + PriceFormat.TrimZeros(lowest.Price);
                                     }
                                 }
                             }

@@ -1,0 +1,16 @@
+using System.Globalization;
+
+namespace SYDALIX.CIP.DistributorSearch
+{
+    public static class PriceFormat
+    {
+        /// <summary>
+        /// A price without the trailing zeros of its decimals ("0.50" is "0.5"; a whole "100" stays "100").
+        /// </summary>
+        public static string TrimZeros(decimal price)
+        {
+            string priceText = price.ToString();
+            return priceText.Contains(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator) ? priceText.TrimEnd('0') : priceText;
+        }
+    }
+}
