@@ -94,14 +94,14 @@ namespace CIP.Tests
         public void ExportsTheFoundRowsWithTheSavedSeparator()
         {
             Browser admin = Browser.SignedIn("admin");
-            Page page = Search(admin, "Capacitors", "Value", "10", "");
+            Page page = Search(admin, "Capacitors", "Description", "srchtok", "");
             TestDatabase.Execute("UPDATE Properties SET Value = ';' WHERE Property = 'ImportExportSeparator'");
             Site.Shared.Host.UnloadConfiguration();
             try
             {
                 Page csv = admin.Click(page, P + "cmdExport");
                 Assert.StartsWith("text/csv", csv.Response.ContentType);
-                Assert.Equal("Table;Part Number;Value\r\nCapacitors;SRCH-C1;10uF\r\nCapacitors;SRCH-C2;100nF\r\n", csv.Body);
+                Assert.Equal("Table;Part Number;Description\r\nCapacitors;SRCH-C1;srchtok cap\r\nCapacitors;SRCH-C2;srchtok cap\r\nCapacitors;SRCH-C3;srchtok cap\r\n", csv.Body);
             }
             finally
             {
