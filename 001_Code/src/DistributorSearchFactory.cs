@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-// Arrow: restored with its distributor search
-//using SYDALIX.CIP.DistributorSearch.Arrow;
+using SYDALIX.CIP.DistributorSearch.Arrow;
 using SYDALIX.CIP.DistributorSearch.DigiKey;
 using SYDALIX.CIP.DistributorSearch.Future;
 using SYDALIX.CIP.DistributorSearch.Mouser;
@@ -20,8 +19,7 @@ namespace SYDALIX.CIP.DistributorSearch {
 
         static DistributorSearchFactory() {
             searchEngines = new List<IDistributorSearch>();
-            // Arrow: restored with its distributor search
-            //searchEngines.Add(new ArrowSearch());
+            searchEngines.Add(new ArrowSearch());
             searchEngines.Add(new DigiKeySearch());
             searchEngines.Add(new FutureSearch());
             searchEngines.Add(new MouserSearch());
