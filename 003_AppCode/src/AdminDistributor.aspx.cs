@@ -268,8 +268,8 @@ namespace SYDALIX.CIP
         private void SetupPermissions()
         {
             CIPPrinciple principle = (CIPPrinciple)this.Page.User;
-            isDistributorConfigAdmin = principle.HasPermission(CIPPermission.UpdateDistributorConfig);
-            isDistributorSyncAdmin = principle.HasPermission(CIPPermission.DistributorSync);
+            isDistributorConfigAdmin = principle.HasPermission(CIPPermission.ConfigureDistributors);
+            isDistributorSyncAdmin = principle.HasPermission(CIPPermission.SyncDistributorData);
         }
 
         private void SetupControls()
@@ -1092,7 +1092,7 @@ namespace SYDALIX.CIP
                 case ("US"):
 
                     mouserLanguageDropDownList.Items.Add(new ListItem("English", "en-US"));
-                    mouserLanguageDropDownList.Items.Add(new ListItem("Spanish", "ex-MX"));
+                    mouserLanguageDropDownList.Items.Add(new ListItem("Spanish", "es-MX"));
 
                     break;
             }

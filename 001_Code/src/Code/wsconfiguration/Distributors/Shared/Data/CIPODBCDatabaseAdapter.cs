@@ -84,10 +84,6 @@ namespace SYDALIX.CIP
                 return Scalar(connection, sql, values);
         }
 
-        private static NotImplementedException Later(string part)
-        {
-            return new NotImplementedException("Not available yet: " + part + ".");
-        }
         #endregion
 
         #region Configuration and properties
@@ -827,7 +823,62 @@ namespace SYDALIX.CIP
         #endregion
 
         #region Distributors and mail
-        public void DistributorSync(List<SYDALIX.CIP.DistributorSearch.IDistributorSearch> distributors) { throw Later("distributor sync"); }
+        /// <summary>
+        /// Refreshes the manufacturer parts from the distributors: for each one, the parts whose distributor part
+        /// number field (its DistributorPartNumberMapping) is filled are looked up, and the fields marked Sync are
+        /// written back.  Start and end time, progress, cancel and error are kept as DistributorSync* properties.
+        /// </summary>
+        public void DistributorSync(List<SYDALIX.CIP.DistributorSearch.IDistributorSearch> distributors)
+        {
+            SetProperty("DistributorSyncStartTime", DateTime.Now.ToString());
+            SetProperty("DistributorSyncEndTime", "");
+            SetProperty("DistributorSyncError", "");
+            SetProperty("DistributorSyncCancel", "false");
+            try
+            {
+                CIPConfiguration config = Global.Configuration;
+                string table = Quote(config.ManufacturerTable.TableName);
+                foreach (SYDALIX.CIP.DistributorSearch.IDistributorSearch distributor in distributors)
+                {
+                    SYDALIX.CIP.DistributorSearch.ManufacturerFieldMapping key = distributor.Configuration.ManufacturerPartMappings.Find(m => m.DistributorPartNumberMapping);
+                    if (key == null)
+                        continue;
+                    List<string> partNumbers = Strings(Query("SELECT DISTINCT " + Quote(key.CISField) + " FROM " + table + " WHERE IFNULL(" + Quote(key.CISField) + ", '') <> ''"));
+                    foreach (KeyValuePair<string, SYDALIX.CIP.DistributorSearch.DistributorFieldValueSet> found in distributor.DistributorPartNumberSearch(partNumbers))
+                    {
+                        if (found.Value.Count == 0)
+                            continue;
+                        List<string> fields = new List<string>();
+                        List<object> values = new List<object>();
+                        foreach (SYDALIX.CIP.DistributorSearch.ManufacturerFieldMapping mapping in distributor.Configuration.ManufacturerPartMappings.FindAll(m => m.Sync))
+                        {
+                            object value = DBNull.Value;
+                            foreach (string distributorField in mapping.DistributorField)
+                            {
+                                value = distributor.ResultsHelper.GetProductAttributeValue(distributorField, found.Value).Value;
+                                if (value != DBNull.Value)
+                                    break;
+                            }
+                            fields.Add(mapping.CISField);
+                            values.Add(value);
+                        }
+                        foreach (DataRow part in Query("SELECT " + Quote(config.ManufacturerNameField) + ", " + Quote(config.ManufacturerPartNumberField) + " FROM " + table +
+                            " WHERE " + Quote(key.CISField) + " = ?", found.Key).Rows)
+                            UpdateManufacturerPart(part[0].ToString(), part[1].ToString(), fields, values);
+                    }
+                    if (GetProperty("DistributorSyncCancel", "false") == "true")
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                SetProperty("DistributorSyncError", ex.Message);
+            }
+            finally
+            {
+                SetProperty("DistributorSyncEndTime", DateTime.Now.ToString());
+            }
+        }
         public void SendDBMail(string mType, string mSubject, string mBody)
         {
             SendDBMail(mType, mSubject, mBody, "");
