@@ -128,5 +128,32 @@ namespace CIP.Tests
             Assert.DoesNotContain(">Test Mfr<br/>NE555P</a>", removed.Body);
             Assert.Contains(">Test Mfr<br/>NE555P</a>", admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-A").Body);
         }
+    
+        [Fact]
+        public void ManufacturerFieldsKeptInTheComponentTableWork()
+        {
+            string[] columns = { "Manufacturer VARCHAR(100)", "`Manufacturer PN` VARCHAR(100)", "Distributor VARCHAR(50)", "`Distributor PN` VARCHAR(50)",
+                "`Unit Price` VARCHAR(50)", "`Quantity On Hand` VARCHAR(50)", "`Datasheet URL` VARCHAR(255)" };
+            TestDatabase.Execute("ALTER TABLE ICs ADD COLUMN " + string.Join(", ADD COLUMN ", columns));
+            TestDatabase.Execute("UPDATE CIPInformationTables SET UsesTable = 0 WHERE Type = 'Manufacturer'");
+            Site.Shared.Host.UnloadConfiguration();
+            try
+            {
+                TestDatabase.Execute("UPDATE ICs SET Manufacturer = 'Emb Mfr', `Manufacturer PN` = 'E1' WHERE PART_NUMBER = 'IC-B'");
+                Page part = admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-B");
+                Assert.Contains(">Emb Mfr<br/>E1</a>", part.Body);
+                Page edit = admin.Click(part, P + "cmdEditMfrPart");
+                admin.Click(edit, P + "cmdUpdateMfrPart", "mfr_Distributor_PN", "EMB-1");
+                Assert.Equal("EMB-1", TestDatabase.Scalar("SELECT `Distributor PN` FROM ICs WHERE PART_NUMBER = 'IC-B'"));
+                Assert.Equal("op amp", TestDatabase.Scalar("SELECT Description FROM ICs WHERE PART_NUMBER = 'IC-B'"));
+            }
+            finally
+            {
+                TestDatabase.Execute("UPDATE CIPInformationTables SET UsesTable = 1 WHERE Type = 'Manufacturer'");
+                TestDatabase.Execute("ALTER TABLE ICs DROP COLUMN Manufacturer, DROP COLUMN `Manufacturer PN`, DROP COLUMN Distributor, DROP COLUMN `Distributor PN`, " +
+                    "DROP COLUMN `Unit Price`, DROP COLUMN `Quantity On Hand`, DROP COLUMN `Datasheet URL`");
+                Site.Shared.Host.UnloadConfiguration();
+            }
+        }
     }
 }
