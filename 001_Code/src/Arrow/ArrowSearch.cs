@@ -90,36 +90,16 @@ namespace SYDALIX.CIP.DistributorSearch.Arrow
 
         private DataTable ToTable(PricingResult result, int start, int count, out int numberOfMatches, out int numberOfMatchesReturned)
         {
-            DataTable distributorData = new DataTable();
-            distributorData.Columns.Add("Distributor");
-            distributorData.Columns.Add("Distributor PN");
-            distributorData.Columns.Add("Manufacturer");
-            distributorData.Columns.Add("Manufacturer PN");
-            distributorData.Columns.Add("Description");
-            distributorData.Columns.Add("Category");
-            distributorData.Columns.Add("Quantity On Hand", typeof(int));
-            distributorData.Columns.Add("Price");
-            distributorData.Columns.Add("PriceCurrency", typeof(string));
-            distributorData.Columns.Add("PriceValue", typeof(decimal));
+            DataTable distributorData = DistributorResultsTable.Create();
 
             PricingResultDataPricingPart[] parts = result.data == null || result.data.PricingPartList == null ? new PricingResultDataPricingPart[0] : result.data.PricingPartList;
             numberOfMatches = parts.Length;
             for (int i = start; i < parts.Length && i - start < count; i++)
             {
                 PricingResultDataPricingPart p = parts[i];
-                DataRow row = distributorData.NewRow();
-                row["Distributor"] = this.Configuration.Name;
-                row["Distributor PN"] = p.arrowPartFull;
-                row["Manufacturer"] = p.supplierName;
-                row["Manufacturer PN"] = p.supplierPartFull;
-                row["Description"] = p.description;
-                row["Category"] = "";
-                row["Quantity On Hand"] = p.inventory == null ? 0 : int.Parse(p.inventory.publicInventory);
-                decimal priceValue = p.prices == null || p.prices.Length == 0 ? 0M : (decimal)p.prices[0].resale;
-                row["Price"] = "$ " + PriceFormat.TrimZeros(priceValue);
-                row["PriceCurrency"] = "$";
-                row["PriceValue"] = priceValue;
-                distributorData.Rows.Add(row);
+                DistributorResultsTable.Add(distributorData, this.Configuration.Name, p.arrowPartFull, p.supplierName, p.supplierPartFull, p.description, "",
+                    p.inventory == null ? 0 : int.Parse(p.inventory.publicInventory),
+                    p.prices == null || p.prices.Length == 0 ? "" : "$ " + PriceFormat.TrimZeros((decimal)p.prices[0].resale));
             }
             numberOfMatchesReturned = distributorData.Rows.Count;
             return distributorData;

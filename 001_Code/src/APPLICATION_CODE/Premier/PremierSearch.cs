@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Text.RegularExpressions;
 using PremierFarnell;
 
 namespace SYDALIX.CIP.DistributorSearch.Premier
@@ -90,17 +89,7 @@ namespace SYDALIX.CIP.DistributorSearch.Premier
 
         private DataTable ToTable(SearchResult result, out int numberOfMatches, out int numberOfMatchesReturned)
         {
-            DataTable distributorData = new DataTable();
-            distributorData.Columns.Add("Distributor");
-            distributorData.Columns.Add("Distributor PN");
-            distributorData.Columns.Add("Manufacturer");
-            distributorData.Columns.Add("Manufacturer PN");
-            distributorData.Columns.Add("Description");
-            distributorData.Columns.Add("Category");
-            distributorData.Columns.Add("Quantity On Hand", typeof(int));
-            distributorData.Columns.Add("Price");
-            distributorData.Columns.Add("PriceCurrency", typeof(string));
-            distributorData.Columns.Add("PriceValue", typeof(decimal));
+            DataTable distributorData = DistributorResultsTable.Create();
 
             numberOfMatches = 0;
             numberOfMatchesReturned = 0;
@@ -109,25 +98,8 @@ namespace SYDALIX.CIP.DistributorSearch.Premier
                 numberOfMatches = result.numberOfResults;
                 numberOfMatchesReturned = result.products.Length;
                 foreach (Product p in result.products)
-                {
-                    DataRow row = distributorData.NewRow();
-                    row["Distributor"] = this.Configuration.Name;
-                    row["Distributor PN"] = p.sku;
-                    row["Manufacturer"] = p.brandName;
-                    row["Manufacturer PN"] = p.translatedManufacturerPartNumber;
-                    row["Description"] = p.displayName;
-                    row["Category"] = p.category;
-                    row["Quantity On Hand"] = p.invSpecified ? p.inv : 0;
-
-                    string price = this.resultsHelper.GetProductAttributeValue("unitprice", p).ToString();
-                    decimal priceValue = 0M;
-                    Match m = Regex.Match(price, @"^(.*?)(\d*\.?\d*)$");
-                    decimal.TryParse(m.Groups[2].Value, out priceValue);
-                    row["Price"] = price;
-                    row["PriceCurrency"] = m.Groups[1].Value.Trim();
-                    row["PriceValue"] = priceValue;
-                    distributorData.Rows.Add(row);
-                }
+                    DistributorResultsTable.Add(distributorData, this.Configuration.Name, p.sku, p.brandName, p.translatedManufacturerPartNumber,
+                        p.displayName, p.category, p.invSpecified ? p.inv : 0, this.resultsHelper.GetProductAttributeValue("unitprice", p).ToString());
             }
             return distributorData;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Text.RegularExpressions;
 using FutureElectronics;
 
 namespace SYDALIX.CIP.DistributorSearch.Future
@@ -87,39 +86,16 @@ namespace SYDALIX.CIP.DistributorSearch.Future
 
         private DataTable ToTable(DataTable parts, int start, int count, out int numberOfMatches, out int numberOfMatchesReturned)
         {
-            DataTable distributorData = new DataTable();
-            distributorData.Columns.Add("Distributor");
-            distributorData.Columns.Add("Distributor PN");
-            distributorData.Columns.Add("Manufacturer");
-            distributorData.Columns.Add("Manufacturer PN");
-            distributorData.Columns.Add("Description");
-            distributorData.Columns.Add("Category");
-            distributorData.Columns.Add("Quantity On Hand", typeof(int));
-            distributorData.Columns.Add("Price");
-            distributorData.Columns.Add("PriceCurrency", typeof(string));
-            distributorData.Columns.Add("PriceValue", typeof(decimal));
+            DataTable distributorData = DistributorResultsTable.Create();
 
             numberOfMatches = parts.Rows.Count;
             for (int i = start; i < parts.Rows.Count && i - start < count; i++)
             {
                 DataRow part = parts.Rows[i];
-                DataRow row = distributorData.NewRow();
-                row["Distributor"] = this.Configuration.Name;
-                row["Distributor PN"] = this.resultsHelper.GetProductAttributeValue("FuturePartNumber", part);
-                row["Manufacturer"] = this.resultsHelper.GetProductAttributeValue("manufacturerName", part);
-                row["Manufacturer PN"] = this.resultsHelper.GetProductAttributeValue("ManufacturerPartNumber", part);
-                row["Description"] = this.resultsHelper.GetProductAttributeValue("ShortDescription", part);
-                row["Category"] = this.resultsHelper.GetProductAttributeValue("Category", part);
-                row["Quantity On Hand"] = this.resultsHelper.GetProductAttributeValue("AvailableToSell", part);
-
-                string price = this.resultsHelper.GetProductAttributeValue("UnitPrice", part).ToString();
-                decimal priceValue = 0M;
-                Match m = Regex.Match(price, @"^(.*?)(\d*\.?\d*)$");
-                decimal.TryParse(m.Groups[2].Value, out priceValue);
-                row["Price"] = price;
-                row["PriceCurrency"] = m.Groups[1].Value.Trim();
-                row["PriceValue"] = priceValue;
-                distributorData.Rows.Add(row);
+                DistributorResultsTable.Add(distributorData, this.Configuration.Name, this.resultsHelper.GetProductAttributeValue("FuturePartNumber", part),
+                    this.resultsHelper.GetProductAttributeValue("manufacturerName", part), this.resultsHelper.GetProductAttributeValue("ManufacturerPartNumber", part),
+                    this.resultsHelper.GetProductAttributeValue("ShortDescription", part), this.resultsHelper.GetProductAttributeValue("Category", part),
+                    this.resultsHelper.GetProductAttributeValue("AvailableToSell", part), this.resultsHelper.GetProductAttributeValue("UnitPrice", part).ToString());
             }
             numberOfMatchesReturned = distributorData.Rows.Count;
             return distributorData;

@@ -101,17 +101,7 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
 
         private DataTable ToTable(BaseProductInfoCollection result, out int numberOfMatches, out int numberOfMatchesReturned)
         {
-            DataTable distributorData = new DataTable();
-            distributorData.Columns.Add("Distributor");
-            distributorData.Columns.Add("Distributor PN");
-            distributorData.Columns.Add("Manufacturer");
-            distributorData.Columns.Add("Manufacturer PN");
-            distributorData.Columns.Add("Description");
-            distributorData.Columns.Add("Category");
-            distributorData.Columns.Add("Quantity On Hand", typeof(int));
-            distributorData.Columns.Add("Price");
-            distributorData.Columns.Add("PriceCurrency", typeof(string));
-            distributorData.Columns.Add("PriceValue", typeof(decimal));
+            DataTable distributorData = DistributorResultsTable.Create();
 
             numberOfMatches = 0;
             numberOfMatchesReturned = 0;
@@ -120,20 +110,8 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
                 numberOfMatches = result.TotalCount;
                 numberOfMatchesReturned = result.ProductList.Length;
                 foreach (BaseProductInfo p in result.ProductList)
-                {
-                    DataRow row = distributorData.NewRow();
-                    row["Distributor"] = this.Configuration.Name;
-                    row["Distributor PN"] = p.DigiKeyPartNumber;
-                    row["Manufacturer"] = p.ManufacturerName;
-                    row["Manufacturer PN"] = p.ManufacturerPartNumber;
-                    row["Description"] = p.ProductDescription;
-                    row["Category"] = p.Category;
-                    row["Quantity On Hand"] = p.QuantityOnHand;
-                    row["Price"] = "";
-                    row["PriceCurrency"] = this.TypedConfiguration.Currency;
-                    row["PriceValue"] = 0M;
-                    distributorData.Rows.Add(row);
-                }
+                    DistributorResultsTable.Add(distributorData, this.Configuration.Name, p.DigiKeyPartNumber, p.ManufacturerName, p.ManufacturerPartNumber,
+                        p.ProductDescription, p.Category, p.QuantityOnHand, "");
             }
             return distributorData;
         }
