@@ -3,8 +3,6 @@ using System.Data;
 using System.Data.Odbc;
 using System.Collections.Generic;
 using System.Configuration;
-using System.IO;
-using System.Xml.Serialization;
 
 
 namespace SYDALIX.CIP
@@ -134,7 +132,7 @@ namespace SYDALIX.CIP
                     foreach (DataColumn column in table.Columns)
                         columns.Add(Quote(column.ColumnName));
                     string sql = "INSERT INTO " + name + " (" + string.Join(", ", columns.ToArray()) + ") VALUES (" +
-                        string.Join(", ", new List<string>(columns.ConvertAll(c => "?")).ToArray()) + ")";
+                        string.Join(", ", columns.ConvertAll(c => "?").ToArray()) + ")";
                     foreach (DataRow row in table.Rows)
                         Execute(connection, transaction, sql, row.ItemArray);
                 }
@@ -181,29 +179,17 @@ namespace SYDALIX.CIP
             return global ? "" : CurrentUser;
         }
 
-        private static string ToXml(SearchQuery query)
-        {
-            StringWriter writer = new StringWriter();
-            new XmlSerializer(typeof(SearchQuery)).Serialize(writer, query);
-            return writer.ToString();
-        }
-
-        private static SearchQuery FromXml(object xml)
-        {
-            return (SearchQuery)new XmlSerializer(typeof(SearchQuery)).Deserialize(new StringReader(xml.ToString()));
-        }
-
         public SavedSearch GetSearch(string name, bool global)
         {
             DataTable t = Query("SELECT Query FROM SavedSearches WHERE Name = ? AND UserName = ?", name, Owner(global));
-            return new SavedSearch(t.Rows.Count == 0 ? null : FromXml(t.Rows[0][0]), global);
+            return new SavedSearch(t.Rows.Count == 0 ? null : XMLSerializationUtility.Deserialize<SearchQuery>(t.Rows[0][0].ToString()), global);
         }
 
         private List<SearchQuery> GetSearches(bool global)
         {
             List<SearchQuery> result = new List<SearchQuery>();
             foreach (DataRow row in Query("SELECT Query FROM SavedSearches WHERE UserName = ? ORDER BY Name", Owner(global)).Rows)
-                result.Add(FromXml(row[0]));
+                result.Add(XMLSerializationUtility.Deserialize<SearchQuery>(row[0].ToString()));
             return result;
         }
 
@@ -225,7 +211,7 @@ namespace SYDALIX.CIP
         public void SaveSearch(bool global, SearchQuery query)
         {
             Execute("INSERT INTO SavedSearches (Name, UserName, Query) VALUES (?, ?, ?) ON DUPLICATE KEY UPDATE Query = VALUES(Query)",
-                query.Name, Owner(global), ToXml(query));
+                query.Name, Owner(global), XMLSerializationUtility.Serialize(query));
         }
 
         public void DeleteSearch(string name, bool global)
@@ -532,12 +518,11 @@ namespace SYDALIX.CIP
             return TableOfPart(partNumber) != null;
         }
 
-        private string Insert(string table, List<string> fields, List<object> values)
+        private void Insert(string table, List<string> fields, List<object> values)
         {
             List<string> columns = fields.ConvertAll(f => Quote(f));
             Execute("INSERT INTO " + Quote(table) + " (" + string.Join(", ", columns.ToArray()) + ") VALUES (" +
                 string.Join(", ", columns.ConvertAll(c => "?").ToArray()) + ")", values.ToArray());
-            return table;
         }
 
         private int Update(string table, List<string> fields, List<object> values, string where, params object[] keys)
