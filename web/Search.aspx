@@ -17,11 +17,11 @@
   <p>Table:
     <asp:DropDownList ID="SearchTable" runat="server" AutoPostBack="true" OnSelectedIndexChanged="SearchTable_SelectedIndexChanged" />
   </p>
-  <asp:PlaceHolder ID="SearchControls" runat="server" />
+  <asp:PlaceHolder ID="SearchControls" runat="server" EnableViewState="false" />
   <p>
     <asp:Button ID="cmdAddRow" runat="server" Text="Add Row" />
     <asp:Button ID="cmdRemoveRow" runat="server" Text="Remove Row" />
-    <asp:CheckBox ID="cbAdditional" runat="server" Text="Additional fields" />
+    <asp:CheckBox ID="cbAdditional" runat="server" Text="Additional fields" AutoPostBack="true" />
   </p>
   <div <asp:Literal ID="litAdditionalVisibility" runat="server" />>
     <asp:PlaceHolder ID="AdditionalControls" runat="server" />

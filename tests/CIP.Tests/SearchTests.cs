@@ -91,21 +91,45 @@ namespace CIP.Tests
         }
 
         [Fact]
-        public void ExportsTheFoundRowsWithTheSavedSeparator()
+        public void RemovesAnAddedRowAndShowsTheAdditionalFieldsWhenTicked()
         {
             Browser admin = Browser.SignedIn("admin");
-            Page page = Search(admin, "Capacitors", "Description", "srchtok", "");
+            Page page = admin.Click(admin.Get("Search.aspx"), P + "cmdAddRow");
+            Assert.Contains(P + "SearchField1", page.Body);
+            Page removed = admin.Click(page, P + "cmdRemoveRow");
+            Assert.Equal(200, removed.Response.Status);
+            Assert.DoesNotContain(P + "SearchField1", removed.Body);
+            Page found = admin.Click(removed, P + "cmdSearch", P + "SearchTable", "Capacitors", P + "SearchField0", "Value|Value", P + "SearchValue0", "47");
+            Assert.Equal(new[] { "SRCH-C3" }, Results(found));
+
+            Assert.Contains("Style=\"display:none\"", found.Body);
+            string target = Regex.Match(found.Body, "<input[^>]*name=\"([^\"]*cbAdditional)\"[^>]*__doPostBack").Groups[1].Value;
+            Assert.Equal(P + "cbAdditional", target);
+            Page ticked = admin.PostBack(found, target, target, "on");
+            Assert.DoesNotContain("Style=\"display:none\"", ticked.Body);
+            Assert.DoesNotMatch("<select[^>]*disabled[^>]*AdditionalField0|<select[^>]*AdditionalField0[^>]*disabled", ticked.Body);
+            Assert.Contains(P + "cmdAddField", ticked.Body);
+        }
+
+        [Fact]
+        public void ExportsTheFoundRowsInTheGridsOrderWithTheSavedSeparator()
+        {
+            Browser admin = Browser.SignedIn("admin");
             TestDatabase.Execute("UPDATE Properties SET Value = ';' WHERE Property = 'ImportExportSeparator'");
+            TestDatabase.Execute("UPDATE Properties SET Value = 'Descending' WHERE Property = 'PNSortDirection'");
             Site.Shared.Host.UnloadConfiguration();
             try
             {
+                Page page = Search(admin, "Capacitors", "Description", "srchtok", "");
+                Assert.Equal(new[] { "SRCH-C3", "SRCH-C2", "SRCH-C1" }, Results(page));
                 Page csv = admin.Click(page, P + "cmdExport");
                 Assert.StartsWith("text/csv", csv.Response.ContentType);
-                Assert.Equal("Table;Part Number;Description\r\nCapacitors;SRCH-C1;srchtok cap\r\nCapacitors;SRCH-C2;srchtok cap\r\nCapacitors;SRCH-C3;srchtok cap\r\n", csv.Body);
+                Assert.Equal("Table;Part Number;Description\r\nCapacitors;SRCH-C3;srchtok cap\r\nCapacitors;SRCH-C2;srchtok cap\r\nCapacitors;SRCH-C1;srchtok cap\r\n", csv.Body);
             }
             finally
             {
                 TestDatabase.Execute("UPDATE Properties SET Value = ',' WHERE Property = 'ImportExportSeparator'");
+                TestDatabase.Execute("UPDATE Properties SET Value = 'Ascending' WHERE Property = 'PNSortDirection'");
                 Site.Shared.Host.UnloadConfiguration();
             }
         }

@@ -238,7 +238,7 @@ namespace SYDALIX.CIP
 
         public DataTable AdvancedSearch(SearchQuery query)
         {
-            return AdvancedSearch(query, "1 ASC, 2 " + (Global.Configuration.PNSortDirection == System.Web.UI.WebControls.SortDirection.Descending ? "DESC" : "ASC"));
+            return AdvancedSearch(query, "1 ASC");
         }
 
         /// <summary>
@@ -281,7 +281,7 @@ namespace SYDALIX.CIP
 
         /// <summary>
         /// Searches one component table (by display name) or "All" of them.  The result holds the table's display
-        /// name, the part number and then the query's fields; order is "&lt;column ordinal&gt; ASC|DESC".
+        /// name, the part number and then the query's fields; order is "&lt;column ordinal&gt; ASC|DESC", then the part number.
         /// </summary>
         public DataTable AdvancedSearch(SearchQuery searchQuery, string order)
         {
@@ -328,7 +328,8 @@ namespace SYDALIX.CIP
                 selects.Add("SELECT DISTINCT " + string.Join(", ", columns.ToArray()) + " FROM " + from + (where.Length > 0 ? " WHERE " + where : ""));
             }
 
-            return Query(string.Join(" UNION ALL ", selects.ToArray()) + " ORDER BY " + order, values.ToArray());
+            return Query(string.Join(" UNION ALL ", selects.ToArray()) + " ORDER BY " + order + ", 2 " +
+                (config.PNSortDirection == System.Web.UI.WebControls.SortDirection.Descending ? "DESC" : "ASC"), values.ToArray());
         }
 
         /// <summary>
