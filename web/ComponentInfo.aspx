@@ -75,7 +75,7 @@
       </asp:Repeater>
       <tr id="compMfrPartDataSpacerTableRow" runat="server"><td colspan="4">&nbsp;</td></tr>
       <tr id="compMfrPartDataHeaderTableRow" runat="server"><td colspan="4" class="manufacturerTab">Part Association</td></tr>
-      <asp:Repeater ID="compMfrPartDataRepeater" runat="server">
+      <asp:Repeater ID="compMfrPartDataRepeater" runat="server" EnableViewState="false">
         <ItemTemplate>
           <tr>
             <td class="fieldName"><%# Eval("FieldDisplay1") %></td>

@@ -130,6 +130,15 @@ namespace CIP.Tests
         }
     
         [Fact]
+        public void ANewLinkTakesOnlyWhatTheAddTabPosts()
+        {
+            AddManufacturerPart(admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-C"), "Test Mfr", "LM7805");
+            TestDatabase.Execute("UPDATE ComponentManufacturerParts SET Preferred = 'Yes' WHERE PART_NUMBER = 'IC-C'");
+            AddManufacturerPart(admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-C"), "Test Mfr", "UA7805");
+            Assert.Equal(DBNull.Value, TestDatabase.Scalar("SELECT Preferred FROM ComponentManufacturerParts WHERE PART_NUMBER = 'IC-C' AND `Manufacturer PN` = 'UA7805'"));
+        }
+
+        [Fact]
         public void ManufacturerFieldsKeptInTheComponentTableWork()
         {
             string[] columns = { "Manufacturer VARCHAR(100)", "`Manufacturer PN` VARCHAR(100)", "Distributor VARCHAR(50)", "`Distributor PN` VARCHAR(50)",

@@ -13,7 +13,7 @@ namespace CIP.Tests
         {
             TestDatabase.Execute("DELETE FROM ICs WHERE PART_NUMBER = 'HIST-1'");
             TestDatabase.Execute("DELETE FROM ComponentManufacturerParts WHERE PART_NUMBER = 'HIST-1'");
-            TestDatabase.Execute("DELETE FROM ManufacturerParts WHERE Manufacturer = 'Hist Mfr'");
+            TestDatabase.Execute("DELETE FROM ManufacturerParts WHERE Manufacturer = 'Hist & Mfr'");
             TestDatabase.Execute("DELETE FROM PartHistory");
             TestDatabase.Execute("DELETE FROM AssociationHistory");
         }
@@ -48,8 +48,9 @@ namespace CIP.Tests
         public void ShowsManufacturerAssociationAndManufacturerPartChanges()
         {
             TestDatabase.Execute("INSERT INTO ICs (PART_NUMBER) VALUES ('HIST-1')");
+            Assert.Contains("No history.", admin.Get("ComponentHistory.aspx?category=ICs&componentpn=HIST-1").Body);
             Page part = admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=HIST-1");
-            Page added = admin.Click(part, P + "cmdAddMfrPart", "mfr_Manufacturer", "Hist Mfr", "mfr_Manufacturer_PN", "H1", "mfr_Description", "old");
+            Page added = admin.Click(part, P + "cmdAddMfrPart", "mfr_Manufacturer", "Hist & Mfr", "mfr_Manufacturer_PN", "H1+", "mfr_Description", "old");
             Page edited = admin.Click(admin.Click(added, P + "cmdEditMfrPart"), P + "cmdUpdateMfrPart", "mfr_Description", "new");
 
             Page mfrHistory = admin.Get(admin.PostBack(edited, P + "mfrHistoryLinkButton").Response.Location);
@@ -58,7 +59,7 @@ namespace CIP.Tests
 
             admin.Click(edited, P + "cmdRemoveMfrPart");
             Page associations = admin.Get("ComponentManufacturerAssociationHistory.aspx?category=ICs&componentpn=HIST-1");
-            Assert.Matches("<td>Added</td><td>Hist Mfr</td><td>H1</td>.*<td>Removed</td><td>Hist Mfr</td><td>H1</td>", associations.Body.Replace("\n", " "));
+            Assert.Matches("<td>Added</td><td>Hist &amp; Mfr</td><td>H1\\+</td>.*<td>Removed</td><td>Hist &amp; Mfr</td><td>H1\\+</td>", associations.Body.Replace("\n", " "));
             AssertBackReturnsToThePart(admin, associations);
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -39,6 +40,20 @@ namespace CIP.Tests
             Page list = admin.Get("TempParts.aspx");
             Assert.Matches("<td>Integrated Circuits</td><td>" + tmp + "</td><td>[^<]*" + DateTime.Now.Year + "[^<]*</td><td>admin</td>", list.Body);
             Assert.Contains("<td>" + copy + "</td>", list.Body);
+
+            admin.Click(copied, P + "cmdDeletePart");
+            Assert.DoesNotContain("<td>" + copy + "</td>", admin.Get("TempParts.aspx").Body);
+        }
+
+        [Fact]
+        public void ATemporaryPartAddedFromADistributorIsListedWithItsTableAndOpens()
+        {
+            Page details = DistributorTests.Details(admin, DistributorTests.Search(admin, "timer", false, "Mouser"), "595-NE555P");
+            string tmp = DistributorTests.AddAsTemporaryPart(admin, details, "ICs");
+            Page list = admin.Get("TempParts.aspx");
+            string row = Regex.Match(list.Body, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;Link&#39;\\)\"[^>]*>\\s*<td>Integrated Circuits</td><td>" + tmp + "</td>").Groups[1].Value;
+            Page opened = admin.Post(list, new Dictionary<string, string> { { "__EVENTTARGET", row }, { "__EVENTARGUMENT", "Link" } });
+            Assert.Equal("/ComponentInfo.aspx?table=ICs&originalpartnumber=" + tmp, opened.Response.Location);
         }
 
         [Fact]

@@ -1973,8 +1973,8 @@ namespace SYDALIX.CIP
             string strPartNumber = OriginalPartNumber.Value;
             string category = currentTable.id;
 
-            Response.Redirect("ComponentHistory.aspx?category=" + HttpUtility.HtmlEncode(category) +
-                                "&componentpn=" + HttpUtility.HtmlEncode(strPartNumber), true);
+            Response.Redirect("ComponentHistory.aspx?category=" + HttpUtility.UrlEncode(category) +
+                                "&componentpn=" + HttpUtility.UrlEncode(strPartNumber), true);
         }
 
         protected void mfrHistoryLinkButton_Click(object sender, EventArgs e)
@@ -1988,10 +1988,10 @@ namespace SYDALIX.CIP
             string manufacturerPN = GetParam(ConvertFieldIdToHtmlId(Global.Configuration.ManufacturerPartNumberField,
                                                                     MFRPK_PREFIX));
 
-            Response.Redirect("ManufacturerPartHistory.aspx?category=" + HttpUtility.HtmlEncode(category) +
-                                "&componentpn=" + HttpUtility.HtmlEncode(strPartNumber) +
-                                "&manufacturer=" + HttpUtility.HtmlEncode(manufacturer) +
-                                "&manufacturerpn=" + HttpUtility.HtmlEncode(manufacturerPN), true);
+            Response.Redirect("ManufacturerPartHistory.aspx?category=" + HttpUtility.UrlEncode(category) +
+                                "&componentpn=" + HttpUtility.UrlEncode(strPartNumber) +
+                                "&manufacturer=" + HttpUtility.UrlEncode(manufacturer) +
+                                "&manufacturerpn=" + HttpUtility.UrlEncode(manufacturerPN), true);
         }
         protected void tableAssociatedParts_Load(object sender, EventArgs e)
         {

@@ -538,6 +538,7 @@ namespace SYDALIX.CIP
         {
             Insert(category, fields, values);
             string partNumber = values[fields.IndexOf(Global.Configuration.ComponentTables[category].primaryKeyField.id)].ToString();
+            Execute("UPDATE TemporaryParts SET TableID = ? WHERE TempPartNumber = ? AND TableID IS NULL", category, partNumber);
             RecordComponentHistory(partNumber, category, "Created");
         }
 
@@ -567,6 +568,7 @@ namespace SYDALIX.CIP
             foreach (Dictionary<string, string> link in GetManufacturerPartsForComponentPart(partNumber))
                 DeleteManufacturerPartFromComponentPart(partNumber, link[config.ManufacturerNameField], link[config.ManufacturerPartNumberField]);
             RecordComponentHistory(partNumber, category, "Deleted");
+            Execute("DELETE FROM TemporaryParts WHERE TempPartNumber = ? AND AssignedPartNumber IS NULL", partNumber);
             Execute("DELETE FROM " + Quote(category) + " WHERE " + Quote(config.ComponentTables[category].primaryKeyField.id) + " = ?", partNumber);
         }
 
@@ -767,11 +769,13 @@ namespace SYDALIX.CIP
         }
 
         /// <summary>
-        /// One row per version, oldest first: User, Time, Action, then the fields.
+        /// One row per version, oldest first: User, Time, Action, then the fields; ArgumentOutOfRangeException when there is none.
         /// </summary>
         private DataTable GetHistory(string kind, string key1, string key2)
         {
             DataTable versions = Query("SELECT HistoryID, UserName, ChangeTime, Action FROM PartHistory WHERE Kind = ? AND Key1 = ? AND Key2 = ? ORDER BY HistoryID", kind, key1, key2);
+            if (versions.Rows.Count == 0)
+                throw new ArgumentOutOfRangeException("key1", "No history.");
             DataTable values = Query("SELECT v.HistoryID, v.Field, v.Value FROM PartHistoryValues v JOIN PartHistory h ON h.HistoryID = v.HistoryID " +
                 "WHERE h.Kind = ? AND h.Key1 = ? AND h.Key2 = ? ORDER BY v.HistoryID, v.Ord", kind, key1, key2);
             DataTable result = new DataTable();
