@@ -19,7 +19,7 @@
   <table id="Table1" runat="server" class="ruleDetails" style='<%# RuleDetailsStyle %>'>
     <tr><th colspan="2"><asp:Literal ID="litRuleID" runat="server" /></th></tr>
     <tr><th>Table</th><td><asp:DropDownList ID="ddlRuleTable" runat="server" /></td></tr>
-    <tr><th>Field</th><td><asp:Literal ID="litRuleField" runat="server" /></td></tr>
+    <tr><th>Field</th><td><asp:Literal ID="litRuleField" runat="server" EnableViewState="false" /></td></tr>
     <tr><th>Block Delimiter</th><td><asp:DropDownList ID="ddlBlockDelim" runat="server" /></td></tr>
     <tr><td colspan="2"><asp:Literal ID="litRuleDetails" runat="server" /></td></tr>
     <tr><td colspan="2">

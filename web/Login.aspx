@@ -2,6 +2,7 @@
 <!DOCTYPE html>
 <html>
 <head>
+  <meta charset="utf-8" />
   <title>CIP-E Login</title>
   <link rel="stylesheet" type="text/css" href="CIP.css" />
 </head>

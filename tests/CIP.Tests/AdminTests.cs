@@ -45,6 +45,11 @@ namespace CIP.Tests
             Assert.Equal("Testers", TestDatabase.Scalar("SELECT RoleName FROM UsersInRoles WHERE UserName = 'newbie'"));
             Assert.Equal(1L, Convert.ToInt64(TestDatabase.Scalar("SELECT InsertNotify FROM Users WHERE UserName = 'newbie'")));
             Assert.True(Site.Shared.Host.ValidateUser("newbie", "Reset999"));
+            object hash = TestDatabase.Scalar("SELECT PasswordHash FROM Users WHERE UserName = 'newbie'");
+            Page again = admin.Click(updated, ButtonIn(Row(updated, "newbie"), "editUser"));
+            Page refused = admin.Click(again, again.Name("updateUser"), again.Name("password"), "abc");
+            Assert.Contains("Update failed: The password must be 6 to 50 characters long", refused.Body);
+            Assert.Equal(hash, TestDatabase.Scalar("SELECT PasswordHash FROM Users WHERE UserName = 'newbie'"));
 
             Page self = admin.Click(updated, ButtonIn(Row(updated, "admin"), "deleteUser"));
             Assert.Equal(1L, Convert.ToInt64(TestDatabase.Scalar("SELECT COUNT(*) FROM Users WHERE UserName = 'admin'")));

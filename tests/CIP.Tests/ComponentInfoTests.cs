@@ -35,6 +35,7 @@ namespace CIP.Tests
         public void AddsEditsRenamesAndDeletesAPart()
         {
             Page page = admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-B");
+            Assert.Contains("<meta charset=\"utf-8\"", page.Body);
             Page form = admin.Click(page, P + "cmdNewPart");
             Page added = admin.Click(form, P + "cmdAddPart", "pd_PART_NUMBER", "IC-D", "pd_Value", "LM317", "pd_Description", "adjustable");
             Assert.Equal("IC-D", Shown(added));

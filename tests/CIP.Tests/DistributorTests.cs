@@ -91,6 +91,8 @@ namespace CIP.Tests
             Assert.Equal("NE555P", TestDatabase.Scalar("SELECT `Value` FROM ICs WHERE PART_NUMBER = '" + tmp + "'"));
             Assert.Equal("Timers", TestDatabase.Scalar("SELECT `Part Type` FROM ICs WHERE PART_NUMBER = '" + tmp + "'"));
             Assert.Equal("595-NE555P", TestDatabase.Scalar("SELECT m.`Distributor PN` FROM ComponentManufacturerParts l JOIN ManufacturerParts m USING (Manufacturer, `Manufacturer PN`) WHERE l.PART_NUMBER = '" + tmp + "'"));
+            Page inCip = admin.Click(admin.PostBack(details, P + "TempTable", P + "TempTable", "ICs"), P + "addButton");
+            Assert.Equal(200, admin.Click(inCip, P + "cancel_btn").Response.Status);
 
             TestDatabase.Execute("DELETE FROM Resistors WHERE PART_NUMBER = 'DIST-R1'");
             TestDatabase.Execute("INSERT INTO Resistors (PART_NUMBER) VALUES ('DIST-R1')");

@@ -15,6 +15,7 @@ namespace CIP.Tests
             Browser browser = new Browser();
             Page login = browser.Get("Login.aspx");
             Assert.Equal(200, login.Response.Status);
+            Assert.Contains("<meta charset=\"utf-8\"", login.Body);
             Assert.Contains("Valid license not found. Please copy license file text to field below.", login.Body);
             Assert.DoesNotContain("CIPLogin$Password", login.Body);
 

@@ -50,6 +50,16 @@ namespace CIP.Tests
         }
 
         [Fact]
+        public void ARuleIsSavedForTheFieldChosenInTheList()
+        {
+            Page form = admin.Click(admin.Get("AdminRules.aspx"), "cmdNew");
+            Page chosen = admin.PostBack(form, "ddlRuleField", "ddlRuleField", "Schematic Part");
+            Assert.Equal("Schematic Part", chosen.FormValues()["ddlRuleField"]);
+            admin.Click(chosen, A + "cmdUpdate", A + "ddlRuleTable", "ICs", "chkblock_0_FieldValue", "on", "txtBlock_0_Value", "Value");
+            Assert.Equal("Schematic Part", TestDatabase.Scalar("SELECT RuleField FROM BuildRules"));
+        }
+
+        [Fact]
         public void EditsListsAndDeletesARule()
         {
             BuildRuleOnThePage();

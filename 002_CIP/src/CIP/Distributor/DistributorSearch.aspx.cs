@@ -1153,7 +1153,7 @@ public partial class DistributorSearch : System.Web.UI.Page
 
     protected void CancelAdd(object sender, EventArgs e)
     {
-        Form.DefaultButton = "search_btn";
+        Form.DefaultButton = search_btn.UniqueID;
     }
 
     protected void ContinueAdd(object sender, EventArgs e)

@@ -74,12 +74,13 @@ namespace SYDALIX.CIP
         }
 
         /// <summary>
-        /// Sets a new password without the old one (the administrator's reset).
+        /// Sets a new password without the old one (the administrator's reset); refuses an invalid one with the reason.
         /// </summary>
         public bool ChangePassword(string username, string newPassword)
         {
             if (!IsValidPassword(username, newPassword, false))
-                return false;
+                throw new ArgumentException("The password must be " + MinRequiredPasswordLength + " to " + MaxPasswordLength +
+                    " characters long, with at least " + MinRequiredNonAlphanumericCharacters + " non-alphanumeric characters.");
             string salt = NewSalt();
             return db.Execute("UPDATE Users SET PasswordHash = ?, PasswordSalt = ?, LastPasswordChangedDate = ? WHERE UserName = ?",
                 HashPassword(newPassword, salt), salt, DateTime.Now, username) > 0;
