@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -50,9 +49,7 @@ namespace CIP.Tests
         {
             Page details = DistributorTests.Details(admin, DistributorTests.Search(admin, "timer", false, "Mouser"), "595-NE555P");
             string tmp = DistributorTests.AddAsTemporaryPart(admin, details, "ICs");
-            Page list = admin.Get("TempParts.aspx");
-            string row = Regex.Match(list.Body, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;Link&#39;\\)\"[^>]*>\\s*<td>Integrated Circuits</td><td>" + tmp + "</td>").Groups[1].Value;
-            Page opened = admin.Post(list, new Dictionary<string, string> { { "__EVENTTARGET", row }, { "__EVENTARGUMENT", "Link" } });
+            Page opened = DistributorTests.Details(admin, admin.Get("TempParts.aspx"), tmp);
             Assert.Equal("/ComponentInfo.aspx?table=ICs&originalpartnumber=" + tmp, opened.Response.Location);
         }
 
