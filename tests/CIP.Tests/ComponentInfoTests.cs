@@ -101,6 +101,44 @@ namespace CIP.Tests
                 TestDatabase.Execute("DELETE FROM Properties WHERE Property IN ('EmailEnabled', 'InsertAlias')");
             }
         }
+
+        [Fact]
+        public void RenamingAFormalPartQueuesAnUpdateNotification()
+        {
+            TestDatabase.Execute("DELETE FROM MailQueue");
+            TestDatabase.Execute("REPLACE INTO Properties (Property, Value) VALUES ('EmailEnabled', 'True')");
+            try
+            {
+                Page edit = admin.Click(admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-A"), P + "cmdEditPart");
+                admin.Click(edit, P + "cmdUpdatePart", "pd_PART_NUMBER", "IC-Z");
+                Assert.Equal("CIP Notification: IC-A Updated", TestDatabase.Scalar("SELECT Subject FROM MailQueue WHERE MailType = 'Update'"));
+            }
+            finally
+            {
+                TestDatabase.Execute("DELETE FROM Properties WHERE Property = 'EmailEnabled'");
+            }
+        }
+
+        [Fact]
+        public void StoredMarkupIsShownAsTextAndOnlyWebAddressesBecomeLinks()
+        {
+            TestDatabase.Execute("UPDATE ICs SET Datasheet = 'javascript:alert(1)' WHERE PART_NUMBER = 'IC-A'");
+            TestDatabase.Execute("UPDATE ICs SET Datasheet = 'http://example.com/?a=\"b' WHERE PART_NUMBER = 'IC-B'");
+            TestDatabase.Execute("INSERT INTO ManufacturerParts (Manufacturer, `Manufacturer PN`) VALUES ('Test Mfr', '<b>X1</b>')");
+            TestDatabase.Execute("INSERT INTO ComponentManufacturerParts (PART_NUMBER, Manufacturer, `Manufacturer PN`) VALUES ('IC-A', 'Test Mfr', '<b>X1</b>')");
+            Page a = admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-A");
+            Assert.DoesNotContain("href=\"javascript:alert", a.Body);
+            Assert.Contains(">Test Mfr<br/>&lt;b&gt;X1&lt;/b&gt;</a>", a.Body);
+            Assert.Contains("href=\"http://example.com/?a=&quot;b\">", admin.Get("ComponentInfo.aspx?table=ICs&originalpartnumber=IC-B").Body);
+        }
+
+        [Fact]
+        public void AnUnknownTableShowsTheFirstTable()
+        {
+            Page page = admin.Get("ComponentInfo.aspx?table=Gone&originalpartnumber=IC-A");
+            Assert.Equal(200, page.Response.Status);
+            Assert.Contains("name=\"" + P + "OriginalPartNumber\"", page.Body);
+        }
     
         private Page AddManufacturerPart(Page page, string manufacturer, string manufacturerPN)
         {

@@ -40,6 +40,17 @@ namespace CIP.Tests
         }
 
         [Fact]
+        public void UpdatingAfterTheUploadIsClearedAsksForAFile()
+        {
+            Page page = admin.Click(admin.Get("AdvancedExport.aspx"), P + "clearUploadButton");
+            Page uploaded = admin.Upload(page, P + "fileUpload", "board.csv", "Ref,PN\r\nR1,BOM-1\r\n", P + "uploadBtn");
+            Page cleared = admin.Click(admin.Click(uploaded, P + "cmdAddField"), P + "clearUploadButton");
+            Page updated = admin.Click(cleared, P + "updateBomBtn", P + "AdditionalField0", "Value|Value");
+            Assert.Equal(200, updated.Response.Status);
+            Assert.Contains("You did not specify a file to upload.", updated.Body);
+        }
+
+        [Fact]
         public void AMalformedBomIsReported()
         {
             Page page = admin.Click(admin.Get("AdvancedExport.aspx"), P + "clearUploadButton");

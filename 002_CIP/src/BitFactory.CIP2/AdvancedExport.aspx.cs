@@ -133,7 +133,7 @@ namespace SYDALIX.CIP
                 {
                     for (int s = 0; s < this.searchableFields.Count; s++)
                     {
-						if (this.searchableFields[s].Value != Global.Configuration.ComponentTables[0].primaryKeyField.id)
+						if (this.searchableFields[s].Value != Global.Configuration.ComponentTables[0].primaryKeyField.name + "|" + Global.Configuration.ComponentTables[0].primaryKeyField.id)
                         {
                             this.additionalFieldList[f].Items.Add(this.searchableFields[s]);
                         }
@@ -378,6 +378,11 @@ namespace SYDALIX.CIP
             DataTable bomDataTable = new DataTable();
 
             partNumberField = this.partNumberFieldDDL.SelectedValue;
+            if (this.bomFile == null)
+            {
+                this.bomErrorLbl.Text = "You did not specify a file to upload.";
+                return new DataTable();
+            }
             bomDataTable = GetBaseData(this.bomFile);
             additionalFields.Add(new SearchField(Global.Configuration.ComponentPartNumberField));
 

@@ -387,7 +387,7 @@ public partial class DistributorSearch : System.Web.UI.Page
                 Exception currentEx = ex;
                 while (currentEx != null)
                 {
-                    msg = Environment.NewLine + " -- Exception --> " + Environment.NewLine + currentEx.ToString() + Environment.NewLine + Environment.NewLine;
+                    msg += Environment.NewLine + " -- Exception --> " + Environment.NewLine + currentEx.ToString() + Environment.NewLine + Environment.NewLine;
                     msg += " -- message --> " + Environment.NewLine + currentEx.Message + Environment.NewLine + Environment.NewLine;
                     msg += " -- stack --> " + Environment.NewLine + currentEx.StackTrace;
                     currentEx = currentEx.InnerException;
@@ -640,7 +640,7 @@ public partial class DistributorSearch : System.Web.UI.Page
                     Exception currentEx = ex;
                     while (currentEx != null)
                     {
-                        msg = Environment.NewLine + " -- Exception --> " + Environment.NewLine + currentEx.ToString() + Environment.NewLine + Environment.NewLine;
+                        msg += Environment.NewLine + " -- Exception --> " + Environment.NewLine + currentEx.ToString() + Environment.NewLine + Environment.NewLine;
                         msg += " -- message --> " + Environment.NewLine + currentEx.Message + Environment.NewLine + Environment.NewLine;
                         msg += " -- stack --> " + Environment.NewLine + currentEx.StackTrace;
                         currentEx = currentEx.InnerException;

@@ -638,7 +638,7 @@ namespace SYDALIX.CIP
 
             this.PopulateTypeAndQueriesDropDown( "" , global );
             this.ShownQuery = null;
-            this.LoadSearchGui( ShownQuery );
+            this.LoadSearchGui( null );
         }
 
         protected void savedQueriesDropDownList_SelectedIndexChanged( object sender , EventArgs e )

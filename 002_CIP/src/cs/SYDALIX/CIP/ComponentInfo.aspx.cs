@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Xml;
+using System.Text.RegularExpressions;
 using System.Data;
 using BitFactory.Logging;
 using System.Web.Profile;
@@ -223,6 +224,8 @@ namespace SYDALIX.CIP
                         break;
                     }
                 }
+                if (currentTable == null)
+                    currentTable = Global.Configuration.ComponentTables[0];
             }
 
             string[] arrFormKeys = Request.Form.AllKeys;
@@ -1337,7 +1340,7 @@ namespace SYDALIX.CIP
             SitePreferences sitePreferences = new SitePreferences();
 
             originalPartNumber = OriginalPartNumber.Value;
-            Global.dbAdapter.IsTemporaryPart(originalPartNumber);
+            bool isTemporaryPart = Global.dbAdapter.IsTemporaryPart(originalPartNumber);
             selectedCategory = currentTable.id;
 
             DataTable drComponent = Global.dbAdapter.GetComponentPart(originalPartNumber, selectedCategory);
@@ -1401,7 +1404,7 @@ namespace SYDALIX.CIP
                 {
                     Global.dbAdapter.UpdateComponentPart(originalPartNumber, selectedCategory, fieldNameList, fieldValueList);
 
-                    if (isNewPartNumber)
+                    if (isNewPartNumber && isTemporaryPart)
                     {
                         Global.dbAdapter.UpdateTemporaryPartNumber(originalPartNumber, partNumber);
                         
@@ -1504,7 +1507,7 @@ namespace SYDALIX.CIP
                         {
                             mfrKey += "<br/>";
                         }
-                        mfrKey += mfrKeys[i][n];
+                        mfrKey += HttpUtility.HtmlEncode(mfrKeys[i][n]);
                     }
                     drRow["TabDisplay"] = mfrKey;
                 }
@@ -1636,9 +1639,11 @@ namespace SYDALIX.CIP
                         drRow["FieldData" + iRow.ToString()] = drDataSet.Rows[0][dflSchema[i].id].ToString();
                     }
 
-                    if (dflSchema[i].isLink == true && drRow["FieldData" + iRow.ToString()].ToString().Length > 0)
+                    // Only web, file and mail addresses (or addresses without a scheme) become links
+                    string link = drRow["FieldData" + iRow.ToString()].ToString();
+                    if (dflSchema[i].isLink == true && link.Length > 0 && Regex.IsMatch(link, "^(https?:|ftp:|file:|mailto:|[^:]*$)", RegexOptions.IgnoreCase))
                     {
-                        drRow["FieldTextLinkA" + iRow.ToString()] = "<a target=\"_blank\" href=\"" + drRow["FieldData" + iRow.ToString()].ToString() + "\">";
+                        drRow["FieldTextLinkA" + iRow.ToString()] = "<a target=\"_blank\" href=\"" + HttpUtility.HtmlAttributeEncode(link) + "\">";
                         drRow["FieldTextLinkB" + iRow.ToString()] = "</a>";
 
                     }
