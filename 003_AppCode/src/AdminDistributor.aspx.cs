@@ -176,10 +176,13 @@ namespace SYDALIX.CIP
         {
             if (this.Page.IsValid)
             {
-                System.Threading.Thread thread = new System.Threading.Thread(Sync);
+                // The selection is read here: the page is gone while the sync runs
+                List<IDistributorSearch> distributors = GetSelectedDistributors();
+                System.Threading.Thread thread = new System.Threading.Thread(delegate() { Sync(distributors); });
                 thread.Start();
                 cancelSyncButton.Visible = true;
                 syncButton.Visible = false;
+                SetDistributorCheckBoxListEnabled(false);
             }
         }
 
@@ -240,6 +243,7 @@ namespace SYDALIX.CIP
             string mouserCurrency = Global.dbAdapter.GetProperty("MouserCurrency", "USDu");
             string mouserLanguage = Global.dbAdapter.GetProperty("MouserLanguage", "en-US");
 
+            mouserCountryDropDownList.SelectedValue = mouserCountry;
             SetupMouserLocaleDropDowns(mouserCountry, mouserCurrency, mouserLanguage);
 
             mouserMessageLabel.Text = CONFIG_CANCEL_TEXT;
@@ -276,6 +280,7 @@ namespace SYDALIX.CIP
         {
             distributorSyncTable.Visible = isDistributorSyncAdmin;
             digikeyConfigurationTable.Visible = isDistributorConfigAdmin;
+            mouserConfigurationTable.Visible = isDistributorConfigAdmin;
             newarkConfigurationTable.Visible = isDistributorConfigAdmin;
         }
 
@@ -295,10 +300,9 @@ namespace SYDALIX.CIP
             return ("");
         }
 
-        protected void Sync()
+        protected void Sync(List<IDistributorSearch> distributors)
         {
             List<string> selectedDistributorSearches = new List<string>();
-            List<IDistributorSearch> distributors = GetSelectedDistributors();
             foreach (IDistributorSearch distributor in distributors)
             {
                 selectedDistributorSearches.Add(distributor.Configuration.Name);
@@ -307,7 +311,6 @@ namespace SYDALIX.CIP
             Global.dbAdapter.SetProperty("DistributorSyncSearchEngines", XMLSerializationUtility.Serialize(selectedDistributorSearches));
 
             Global.dbAdapter.DistributorSync(distributors);
-            SetDistributorCheckBoxListEnabled(false);
         }
 
         protected List<IDistributorSearch> GetSelectedDistributors()

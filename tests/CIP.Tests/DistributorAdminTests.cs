@@ -70,6 +70,16 @@ namespace CIP.Tests
         }
 
         [Fact]
+        public void CancelRestoresTheStoredMouserCountry()
+        {
+            Page page = admin.Get("AdminDistributor.aspx");
+            Page country = admin.PostBack(page, page.Name("mouserCountryDropDownList"), page.Name("mouserCountryDropDownList"), "DE");
+            Page cancelled = admin.Click(country, country.Name("mouserCancelButton"));
+            Assert.Equal("US", cancelled.FormValues()[page.Name("mouserCountryDropDownList")]);
+            Assert.Equal("USDu", cancelled.FormValues()[page.Name("mouserCurrencyDropDownList")]);
+        }
+
+        [Fact]
         public void SyncsMouserDataIntoManufacturerPartsAndCanBeCancelled()
         {
             TestDatabase.Execute("DELETE FROM ManufacturerParts WHERE Manufacturer IN ('Sync Mfr', 'Bulk Mfr')");
@@ -120,6 +130,14 @@ namespace CIP.Tests
             Page configurer = Browser.SignedIn("configurer").Get("AdminDistributor.aspx");
             Assert.Contains("mouserSaveButton", configurer.Body);
             Assert.DoesNotContain("syncButton", configurer.Body);
+
+            TestDatabase.Execute("INSERT IGNORE INTO Roles VALUES ('Syncers')");
+            TestDatabase.Execute("INSERT IGNORE INTO RolePermissions VALUES ('Syncers', 'SyncDistributorData')");
+            TestDatabase.Execute("INSERT IGNORE INTO Users (UserName, PasswordHash, PasswordSalt) VALUES ('syncer', '-', '-')");
+            TestDatabase.Execute("INSERT IGNORE INTO UsersInRoles VALUES ('syncer', 'Syncers')");
+            Page syncer = Browser.SignedIn("syncer").Get("AdminDistributor.aspx");
+            Assert.Contains("syncButton", syncer.Body);
+            Assert.DoesNotContain("mouserSaveButton", syncer.Body);
         }
     }
 }

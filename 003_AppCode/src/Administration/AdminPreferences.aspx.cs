@@ -331,6 +331,9 @@ namespace SYDALIX.CIP
 
         protected void updatePNConfig_Click(object sender, EventArgs e)
         {
+            if (!this.Page.IsValid)
+                return;
+
             // we don't let folks enter invalid input by mistake, so fill in any blanks with the current values.
 
             string prefix = this.pnPrefixTextBox.Text.TrimStart();
@@ -353,6 +356,7 @@ namespace SYDALIX.CIP
 
         protected void cancelPNConfig_Click(object sender, EventArgs e)
         {
+            pnEnabledCheckBox.Checked = Global.Configuration.IncrementalPNEnabled;
             pnPrefixTextBox.Text = Global.Configuration.PartNumberPrefix;
             pnWidthTextBox.Text = Global.Configuration.PartNumberWidth.ToString();
         }
