@@ -24,10 +24,11 @@ namespace SYDALIX.CIP
         protected Button loadLicense_btn;
         protected HtmlGenericControl licenseControls;
         protected HtmlForm form1;
-        internal string UserNotFound = "The user named \'{0}\' does not exist.";
-        internal string UserNotApproved = "The user named \'{0}\' has not been approved by an Administrator.";
-        internal string UserLockedOut = "The user named \'{0}\' has been locked out. Please contact an Administrator.";
-        internal string UserAlreadyLoggedOn = "The user named \'{0}\' is already logged on. Please try again in {1} minutes.";
+        // One answer for every refusal: the page does not tell who has an account, nor echo the name
+        internal string UserNotFound = "Your login attempt was not successful. Please try again.";
+        internal string UserNotApproved = "Your login attempt was not successful. Please try again.";
+        internal string UserLockedOut = "Your login attempt was not successful. Please try again.";
+        internal string UserAlreadyLoggedOn = "Your login attempt was not successful. Please try again.";
         public string VersionNumber
         {
             get

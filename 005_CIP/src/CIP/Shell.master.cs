@@ -91,7 +91,8 @@ namespace SYDALIX.CIP
                 t = ((System.Collections.Generic.List<ComponentTable>)Global.Configuration.ComponentTables)[0].id;
             }
 
-            Table.SelectedValue = t;
+            if (Table.Items.FindByValue(t) != null)
+                Table.SelectedValue = t;
 
             // Create timer to trigger logout at session expiration time
             System.Web.UI.HtmlControls.HtmlMeta meta = new System.Web.UI.HtmlControls.HtmlMeta();
