@@ -41,6 +41,23 @@ namespace CIP.Tests
         }
 
         [Fact]
+        public void AFailedLoadIsTriedAgain()
+        {
+            CIPConfiguration.Unload();
+            db.SetProperty("PNSortDirection", "Sideways");
+            try
+            {
+                Assert.Throws<ArgumentException>(() => CIPConfiguration.LoadFromDatabase(db));
+            }
+            finally
+            {
+                db.SetProperty("PNSortDirection", "Ascending");
+            }
+            Assert.Equal(3, CIPConfiguration.LoadFromDatabase(db).ComponentTables.Count);
+            CIPConfiguration.Unload();
+        }
+
+        [Fact]
         public void GetPropertyFallsBackToTheDefaultUntilSet()
         {
             string name = "TestProperty" + Guid.NewGuid().ToString("N");

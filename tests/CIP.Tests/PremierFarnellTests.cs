@@ -27,5 +27,21 @@ namespace CIP.Tests
             Assert.Equal("10 kOhm", TestDatabase.Scalar("SELECT `Value` FROM Resistors WHERE PART_NUMBER = '" + tmp + "'"));
             Assert.Equal("Chip Resistors", TestDatabase.Scalar("SELECT `Part Type` FROM Resistors WHERE PART_NUMBER = '" + tmp + "'"));
         }
+
+        [Fact]
+        public void PricesForSwitzerlandAreInSwissFrancs()
+        {
+            Page page = admin.Get("AdminDistributor.aspx");
+            admin.Click(page, page.Name("farnellSaveButton"), page.Name("farnellCustomerCountryDropDownList"), "Switzerland");
+            try
+            {
+                Page found = DistributorTests.Search(admin, "RC0603FR-0710KL", true, "Premier Farnell");
+                Assert.Contains("<span style=''>CHF 0.1 (1-99), 0.01 (100)</span>", DistributorTests.Details(admin, found, "9238603").Body);
+            }
+            finally
+            {
+                admin.Click(page, page.Name("farnellSaveButton"), page.Name("farnellCustomerCountryDropDownList"), "US");
+            }
+        }
     }
 }

@@ -125,6 +125,10 @@ namespace CIP.Tests
                 Page csv = admin.Click(page, P + "cmdExport");
                 Assert.StartsWith("text/csv", csv.Response.ContentType);
                 Assert.Equal("Table;Part Number;Description\r\nCapacitors;SRCH-C3;srchtok cap\r\nCapacitors;SRCH-C2;srchtok cap\r\nCapacitors;SRCH-C1;srchtok cap\r\n", csv.Body);
+
+                TestDatabase.Execute("UPDATE Capacitors SET Description = 'srchtok;cap' WHERE PART_NUMBER = 'SRCH-C1'");
+                Page excel = admin.Click(page, P + "cmdExport", P + "cbExcel", "on");
+                Assert.EndsWith("=\"Capacitors\";=\"SRCH-C1\";\"=\"\"srchtok;cap\"\"\"\r\n", excel.Body);
             }
             finally
             {

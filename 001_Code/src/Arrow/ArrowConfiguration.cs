@@ -43,7 +43,10 @@ namespace SYDALIX.CIP.DistributorSearch.Arrow
 
         public static void Unload()
         {
-            _uniqueInstance = null;
+            lock (_lock)
+            {
+                _uniqueInstance = null;
+            }
         }
 
         #region IDistributorConfiguration members

@@ -97,8 +97,9 @@ namespace SYDALIX.CIP.DistributorSearch.Arrow
             for (int i = start; i < parts.Length && i - start < count; i++)
             {
                 PricingResultDataPricingPart p = parts[i];
+                int inventory;
                 DistributorResultsTable.Add(distributorData, this.Configuration.Name, p.arrowPartFull, p.supplierName, p.supplierPartFull, p.description, "",
-                    p.inventory == null ? 0 : int.Parse(p.inventory.publicInventory),
+                    p.inventory != null && int.TryParse(p.inventory.publicInventory, out inventory) ? inventory : 0,
                     p.prices == null || p.prices.Length == 0 ? "" : "$ " + PriceFormat.TrimZeros((decimal)p.prices[0].resale));
             }
             numberOfMatchesReturned = distributorData.Rows.Count;

@@ -264,7 +264,7 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
                         {
                             val = set["manufacturer part number"];
                         }
-                        if (set.ContainsKey("manufacturerpn"))
+                        else if (set.ContainsKey("manufacturerpn"))
                         {
                             val = set["manufacturerpn"];
                         }

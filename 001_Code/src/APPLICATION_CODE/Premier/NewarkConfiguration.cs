@@ -94,8 +94,14 @@ namespace SYDALIX.CIP.DistributorSearch.Premier
             XmlSerializer serializer = new XmlSerializer(typeof(NewarkConfiguration));
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
 
-            nc = (NewarkConfiguration)serializer.Deserialize(fs);
-            fs.Close();
+            try
+            {
+                nc = (NewarkConfiguration)serializer.Deserialize(fs);
+            }
+            finally
+            {
+                fs.Close();
+            }
             serializer = null;
             fs = null;
 
@@ -416,7 +422,7 @@ namespace SYDALIX.CIP.DistributorSearch.Premier
                     result = "SEK";
                     break;
                 case "Switzerland":
-                    result = "CHD";
+                    result = "CHF";
                     break;
                 case "Thailand":
                     result = "THB";

@@ -890,8 +890,7 @@ namespace SYDALIX.CIP.DistributorSearch.Future
                         {
                             result = set["manufacturer part number"];
                         }
-
-                        if (set.ContainsKey("manufacturerpn"))
+                        else if (set.ContainsKey("manufacturerpn"))
                         {
                             result = set["manufacturerpn"];
                         }

@@ -36,13 +36,14 @@ namespace SYDALIX.CIP
 
 		/// <summary>
 		/// Quotes a value that holds the separator, a quote or a line break; for Excel every value is
-		/// written as a formula (="value") so that Excel keeps it as text.
+		/// written as a formula (="value") so that Excel keeps it as text, quoted in turn when the value holds the
+		/// separator or a line break.
 		/// </summary>
 		private static string Quote(string value, string separator, bool excel)
 		{
 			string quoted = "\"" + value.Replace("\"", "\"\"") + "\"";
 			if (excel)
-				return "=" + quoted;
+				return value.Contains(separator) || value.IndexOfAny(new char[] { '\r', '\n' }) >= 0 ? Quote("=" + quoted, separator, false) : "=" + quoted;
 			if (value.Contains(separator) || value.IndexOfAny(new char[] { '"', '\r', '\n' }) >= 0)
 				return quoted;
 			return value;

@@ -69,7 +69,7 @@ namespace SYDALIX.CIP
 		/// </summary>
 		override protected System.Web.UI.WebControls.DataGridItem CreateItem(int itemIndex, int dataSourceIndex, System.Web.UI.WebControls.ListItemType itemType) {
 			PrettyDataGridItem item = new PrettyDataGridItem(itemIndex, dataSourceIndex, itemType);
-			if(RowSelectionEnabled) {
+			if(RowSelectionEnabled && RowHighlightColor != Color.Empty) {
 				 switch(itemType) {
 					case ListItemType.Item:
 					case ListItemType.AlternatingItem:

@@ -81,6 +81,8 @@ namespace SYDALIX.CIP
             {
                 if (_uniqueInstance == null)
                 {
+                  try
+                  {
                     Global.Logger.LogInfo("Loading CIP Configuration");
                     // Load the generic properties.
                     _uniqueInstance = new CIPConfiguration();
@@ -196,6 +198,13 @@ namespace SYDALIX.CIP
                         compTable.manufacturers.Clear();
                         compTable.manufacturers.Add(_uniqueInstance.ManufacturerTable);
                     }
+                  }
+                  catch
+                  {
+                    // A failed load leaves no half-filled configuration behind: the next call loads again.
+                    _uniqueInstance = null;
+                    throw;
+                  }
                 }
             }
             return _uniqueInstance;

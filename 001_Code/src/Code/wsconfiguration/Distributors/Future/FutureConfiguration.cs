@@ -53,8 +53,14 @@ namespace SYDALIX.CIP.DistributorSearch.Future
 
             XmlSerializer xs = new XmlSerializer(typeof(FutureConfiguration));
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-            config = (FutureConfiguration)xs.Deserialize(fs);
-            fs.Close();
+            try
+            {
+                config = (FutureConfiguration)xs.Deserialize(fs);
+            }
+            finally
+            {
+                fs.Close();
+            }
 
             xs = null;
             fs = null;

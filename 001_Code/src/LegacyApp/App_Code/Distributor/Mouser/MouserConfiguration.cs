@@ -91,9 +91,9 @@ namespace SYDALIX.CIP.DistributorSearch.Mouser
               _uniqueInstance.Currency = Global.dbAdapter.GetProperty(DB_CURRENCY_PROPERTY, DEFAULT_CURRENCY);
               _uniqueInstance.Language = Global.dbAdapter.GetProperty(DB_LANGUAGE_PROPERTY, DEFAULT_LANGUAGE);
             }
-          }
 
-          return _uniqueInstance;
+            return _uniqueInstance;
+          }
         }
 
         public static MouserConfiguration Load(string path)
@@ -101,8 +101,14 @@ namespace SYDALIX.CIP.DistributorSearch.Mouser
             MouserConfiguration toReturn;
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(MouserConfiguration));
             FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
-            toReturn = (MouserConfiguration)xmlSerializer.Deserialize(fileStream);
-            fileStream.Close();
+            try
+            {
+                toReturn = (MouserConfiguration)xmlSerializer.Deserialize(fileStream);
+            }
+            finally
+            {
+                fileStream.Close();
+            }
             xmlSerializer = null;
             fileStream = null;
             return toReturn;
@@ -110,7 +116,10 @@ namespace SYDALIX.CIP.DistributorSearch.Mouser
 
         public static void Unload()
         {
-            _uniqueInstance = null;
+            lock (_lock)
+            {
+                _uniqueInstance = null;
+            }
         }
 
         #region Properties

@@ -84,7 +84,7 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
                     details.Add(name, new DistributorFieldValue(name, this.resultsHelper.GetProductAttributeValue(name, product), DistributorFieldType.Standard));
                 }
                 details.Add("Image", new DistributorFieldValue("Image", this.resultsHelper.GetProductAttributeValue("Image", product), DistributorFieldType.Image));
-                foreach (Attribute attr in product.AttributeList)
+                foreach (Attribute attr in product.AttributeList ?? new Attribute[0])
                 {
                     string attrName = attr.Name.Trim();
                     details[attrName] = new DistributorFieldValue(attrName, this.resultsHelper.GetProductAttributeValue(attrName, product), DistributorFieldType.Attribute);

@@ -234,7 +234,7 @@ namespace SYDALIX.CIP.DistributorSearch.Mouser
                     case "unitprice":
                     case "unit price":
                         MouserService.PriceBreak tempPriceBreak = null;
-                        foreach (MouserService.PriceBreak p in product.Prices)
+                        foreach (MouserService.PriceBreak p in product.Prices ?? new MouserService.PriceBreak[0])
                         {
                             if (tempPriceBreak == null)
                             {
@@ -253,7 +253,7 @@ namespace SYDALIX.CIP.DistributorSearch.Mouser
                             string priceText = tempPriceBreak.Price.ToString();
                             if (priceText.Contains(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator))
                             {
-                                priceText = priceText.TrimEnd('0');
+                                priceText = priceText.TrimEnd('0').TrimEnd(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToCharArray());
                             }
                             attributeValue
                                 = tempPriceBreak.Currency + " " + priceText;

@@ -327,6 +327,8 @@ namespace SYDALIX.CIP
                 }
                 selects.Add("SELECT DISTINCT " + string.Join(", ", columns.ToArray()) + " FROM " + from + (where.Length > 0 ? " WHERE " + where : ""));
             }
+            if (selects.Count == 0)
+                return new DataTable();  // no table of that name (e.g. a search of a renamed table)
 
             return Query(string.Join(" UNION ALL ", selects.ToArray()) + " ORDER BY " + order + ", 2 " +
                 (config.PNSortDirection == System.Web.UI.WebControls.SortDirection.Descending ? "DESC" : "ASC"), values.ToArray());

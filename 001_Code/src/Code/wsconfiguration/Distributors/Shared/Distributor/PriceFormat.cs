@@ -5,12 +5,13 @@ namespace SYDALIX.CIP.DistributorSearch
     public static class PriceFormat
     {
         /// <summary>
-        /// A price without the trailing zeros of its decimals ("0.50" is "0.5"; a whole "100" stays "100").
+        /// A price without the trailing zeros of its decimals ("0.50" is "0.5", "1.00" is "1"; a whole "100" stays "100").
         /// </summary>
         public static string TrimZeros(decimal price)
         {
             string priceText = price.ToString();
-            return priceText.Contains(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator) ? priceText.TrimEnd('0') : priceText;
+            string separator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
+            return priceText.Contains(separator) ? priceText.TrimEnd('0').TrimEnd(separator.ToCharArray()) : priceText;
         }
     }
 }
