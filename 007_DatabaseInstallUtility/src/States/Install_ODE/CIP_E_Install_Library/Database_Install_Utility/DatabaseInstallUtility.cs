@@ -87,6 +87,9 @@ namespace CIP_E_Database_Install_Utility
                 Console.ReadKey(true);
             }
 
+            if (exitCode != 0)
+                Console.Write(returnedMessages);
+
             Environment.Exit(exitCode);
         }
 
@@ -135,8 +138,8 @@ namespace CIP_E_Database_Install_Utility
             if (exitCode == 0)
                 returnValue = true;
 
-            // Return process messages
-            message = returnedMessages;
+            // Return process messages, the errors with them
+            message = returnedMessages + errorText.Result;
             return returnValue;
         }
 
@@ -185,8 +188,8 @@ namespace CIP_E_Database_Install_Utility
             if (exitCode == 0)
                 returnValue = true;
 
-            // Return process messages
-            message = returnedMessages;
+            // Return process messages, the errors with them
+            message = returnedMessages + errorText.Result;
             return returnValue;
         }
 
@@ -263,10 +266,10 @@ namespace CIP_E_Database_Install_Utility
                 if (returnValue > 0)
                 {
                     command = new SqlCommand("SELECT [Value] FROM [" + database.Replace("]", "]]") + "].[dbo].[Properties] WHERE [Property] = 'Database Version';", connection);
-                    version = command.ExecuteScalar().ToString();
+                    version = Convert.ToString(command.ExecuteScalar());
 
                     command = new SqlCommand("SELECT [Value] FROM [" + database.Replace("]", "]]") + "].[dbo].[Properties] WHERE [Property] = 'Database Type';", connection);
-                    databaseType = command.ExecuteScalar().ToString();
+                    databaseType = Convert.ToString(command.ExecuteScalar());
                 }
             }
             finally
