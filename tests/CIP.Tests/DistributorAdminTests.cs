@@ -113,6 +113,16 @@ namespace CIP.Tests
             }
         }
 
+        /// <summary>The page as a user sees it whose only role holds the one permission.</summary>
+        private static Page PageOfAUserWith(string user, string role, string permission)
+        {
+            TestDatabase.Execute("INSERT IGNORE INTO Roles VALUES ('" + role + "')");
+            TestDatabase.Execute("INSERT IGNORE INTO RolePermissions VALUES ('" + role + "', '" + permission + "')");
+            TestDatabase.Execute("INSERT IGNORE INTO Users (UserName, PasswordHash, PasswordSalt) VALUES ('" + user + "', '-', '-')");
+            TestDatabase.Execute("INSERT IGNORE INTO UsersInRoles VALUES ('" + user + "', '" + role + "')");
+            return Browser.SignedIn(user).Get("AdminDistributor.aspx");
+        }
+
         [Fact]
         public void ASyncNeedsADistributorAndThePermission()
         {
@@ -123,19 +133,11 @@ namespace CIP.Tests
             changes[page.Name("syncButton")] = "Sync";
             Assert.Contains("Select at least one distributor.", admin.Post(page, changes).Body);
 
-            TestDatabase.Execute("INSERT IGNORE INTO Roles VALUES ('Configurers')");
-            TestDatabase.Execute("INSERT IGNORE INTO RolePermissions VALUES ('Configurers', 'ConfigureDistributors')");
-            TestDatabase.Execute("INSERT IGNORE INTO Users (UserName, PasswordHash, PasswordSalt) VALUES ('configurer', '-', '-')");
-            TestDatabase.Execute("INSERT IGNORE INTO UsersInRoles VALUES ('configurer', 'Configurers')");
-            Page configurer = Browser.SignedIn("configurer").Get("AdminDistributor.aspx");
+            Page configurer = PageOfAUserWith("configurer", "Configurers", "ConfigureDistributors");
             Assert.Contains("mouserSaveButton", configurer.Body);
             Assert.DoesNotContain("syncButton", configurer.Body);
 
-            TestDatabase.Execute("INSERT IGNORE INTO Roles VALUES ('Syncers')");
-            TestDatabase.Execute("INSERT IGNORE INTO RolePermissions VALUES ('Syncers', 'SyncDistributorData')");
-            TestDatabase.Execute("INSERT IGNORE INTO Users (UserName, PasswordHash, PasswordSalt) VALUES ('syncer', '-', '-')");
-            TestDatabase.Execute("INSERT IGNORE INTO UsersInRoles VALUES ('syncer', 'Syncers')");
-            Page syncer = Browser.SignedIn("syncer").Get("AdminDistributor.aspx");
+            Page syncer = PageOfAUserWith("syncer", "Syncers", "SyncDistributorData");
             Assert.Contains("syncButton", syncer.Body);
             Assert.DoesNotContain("mouserSaveButton", syncer.Body);
         }
