@@ -3,6 +3,6 @@
 # distributor stand-ins into stubs/distributors/bin/.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-dotnet build CIP.csproj -nologo -v q -clp:ErrorsOnly
+dotnet build CIP -nologo -v q -clp:ErrorsOnly
 dotnet build 007_DatabaseInstallUtility -nologo -v q -clp:ErrorsOnly
 dotnet build stubs/distributors/StandIns.csproj -nologo -v q -clp:ErrorsOnly

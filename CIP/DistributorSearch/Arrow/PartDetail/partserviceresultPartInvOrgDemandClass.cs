@@ -1,6 +1,6 @@
 namespace SYDALIX.CIP.DistributorSearch.Arrow.PartDetail {
 
-/// <remarks>The demand class of an inventory organisation (Part_Detail.cs names the type only).</remarks>
+/// <remarks>The demand class of an inventory organisation (PartDetail.cs names the type only).</remarks>
 [System.SerializableAttribute()]
 [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
 public class partserviceresultPartInvOrgDemandClass {

@@ -50,17 +50,17 @@ namespace SYDALIX.CIP
         /// a manufacturer that does not use a table.
         /// </summary>
         public bool HasField(DataField field) {
-            bool flag = false;
+            bool hasField = false;
 
             if (!this.fields.HasField(field)) {
                 for (int i = 0; i < this.manufacturers.Count; i++)
                     if (!this.manufacturers[i].UsesTable && this.manufacturers[i].Fields.HasField(field))
-                        flag = true;
+                        hasField = true;
             } else {
-                flag = true;
+                hasField = true;
             }
 
-            return flag;
+            return hasField;
         }
 
         /// <summary>
@@ -68,17 +68,17 @@ namespace SYDALIX.CIP
         /// a manufacturer that does not use a table.
         /// </summary>
         public bool HasField(string id, string name) {
-            bool flag = false;
+            bool hasField = false;
 
             if (!this.fields.HasField(id, name)) {
                 for (int i = 0; i < this.manufacturers.Count; i++)
                     if (!this.manufacturers[i].UsesTable && this.manufacturers[i].Fields.HasField(id, name))
-                        flag = true;
+                        hasField = true;
             } else {
-                flag = true;
+                hasField = true;
             }
 
-            return flag;
+            return hasField;
         }
 
         /// <summary>
@@ -86,17 +86,17 @@ namespace SYDALIX.CIP
         /// a manufacturer that does not use a table.
         /// </summary>
         public bool HasFieldWithID(string id) {
-            bool flag = false;
+            bool hasField = false;
 
             if (!this.fields.HasFieldWithID(id)) {
                 for (int i = 0; i < this.manufacturers.Count; i++)
                     if (!this.manufacturers[i].UsesTable && this.manufacturers[i].Fields.HasFieldWithID(id))
-                        flag = true;
+                        hasField = true;
             } else {
-                flag = true;
+                hasField = true;
             }
 
-            return flag;
+            return hasField;
         }
 
         /// <summary>
