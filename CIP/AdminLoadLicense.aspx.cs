@@ -144,12 +144,12 @@ namespace SYDALIX.CIP
 
             if (Request.Form[strParam] != null)
             {
-                return (string)Request.Form[strParam];
+                return Request.Form[strParam];
             }
 
             if (Request.QueryString[strParam] != null)
             {
-                return (string)Request.QueryString[strParam];
+                return Request.QueryString[strParam];
             }
 
             return "";

@@ -76,10 +76,10 @@ namespace SYDALIX.CIP
             ContentPlaceHolder cph = (ContentPlaceHolder)this.Master.Master.FindControl("ContentPlaceHolder1");
             if (cph != null)
             {
-                HtmlTableCell tab2 = (HtmlTableCell)cph.FindControl("admin_user_tab");
-                if (tab2 != null)
+                HtmlTableCell userTab = (HtmlTableCell)cph.FindControl("admin_user_tab");
+                if (userTab != null)
                 {
-                    tab2.Attributes["class"] = "current";
+                    userTab.Attributes["class"] = "current";
                 }
             }
 

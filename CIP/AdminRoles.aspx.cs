@@ -33,14 +33,14 @@ namespace SYDALIX.CIP
             public void InstantiateIn(Control container)
             {
 
-                Literal child1;
+                Literal header;
                 switch (templateType)
                 {
                     case ListItemType.Header:
                         {
-                            child1 = new Literal();
-                            child1.Text = CIPPermissions.GetDescription(permission);
-                            container.Controls.Add(child1);
+                            header = new Literal();
+                            header.Text = CIPPermissions.GetDescription(permission);
+                            container.Controls.Add(header);
                             break;
                         }
                     case ListItemType.Item:

@@ -94,10 +94,10 @@ namespace SYDALIX.CIP
                 tab.Attributes["class"] = "current last";
             }
 
-            ContentPlaceHolder placeHolder1 = (ContentPlaceHolder)Master.Master.FindControl("ContentPlaceHolder1");
-            if (placeHolder1 != null)
+            ContentPlaceHolder contentPlaceHolder = (ContentPlaceHolder)Master.Master.FindControl("ContentPlaceHolder1");
+            if (contentPlaceHolder != null)
             {
-                HtmlTableCell ddTab = (HtmlTableCell)placeHolder1.FindControl("admin_distributor_tab");
+                HtmlTableCell ddTab = (HtmlTableCell)contentPlaceHolder.FindControl("admin_distributor_tab");
                 if (ddTab != null)
                 {
                     ddTab.Attributes["class"] = "current last";

@@ -245,22 +245,22 @@ namespace SYDALIX.CIP
             {
                 // check for duplicate display names
                 bool bDupe = false;
-                int dd = 0;
+                int sameNameCount = 0;
                 TextBox txtDisplayName = new TextBox();
-                TextBox txtTemp = new TextBox();
+                TextBox txtOtherDisplayName = new TextBox();
                 for (int i = 0; i < this.userfields_dg.Items.Count; i++)
                 {
                     txtDisplayName = this.userfields_dg.Items[i].Cells[2].FindControl("txtDisplayName") as TextBox;
-                    dd = 0;
+                    sameNameCount = 0;
                     for (int j = 0; j < this.userfields_dg.Items.Count; j++)
                     {
-                        txtTemp = this.userfields_dg.Items[j].Cells[2].FindControl("txtDisplayName") as TextBox;
-                        if (txtDisplayName.Text == txtTemp.Text)
+                        txtOtherDisplayName = this.userfields_dg.Items[j].Cells[2].FindControl("txtDisplayName") as TextBox;
+                        if (txtDisplayName.Text == txtOtherDisplayName.Text)
                         {
-                            dd++;
+                            sameNameCount++;
                         }
                     }
-                    if (dd > 1)
+                    if (sameNameCount > 1)
                     {
                         bDupe = true;
                         break;
