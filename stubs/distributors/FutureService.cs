@@ -1,5 +1,5 @@
 // Distributor stand-ins: Future Electronics' part information service (XML over HTTP GET), answering from the
-// shared catalog with the client's own typed DataSets (006_Digikey/src/Web_References/FutureElectronics/PartInfo.cs).
+// shared catalog with the client's own typed DataSets (CIP/FutureElectronics/PartInfo.cs).
 using System.Collections.Generic;
 using System.Data;
 using System.Web;

@@ -1,5 +1,5 @@
 // Distributor stand-ins: Mouser's search service (SOAP), answering from the shared catalog.  The message
-// types are the client's own (006_Digikey/src/Web_References/Mouser/MouserService.cs).
+// types are the client's own (CIP/DistributorSearch/Mouser/MouserService/MouserService.cs).
 using System.Collections.Generic;
 using System.Web.Services;
 using System.Web.Services.Protocols;

@@ -1,5 +1,5 @@
 // Distributor stand-ins: Premier Farnell's (Newark's) product search service (SOAP), answering from the shared
-// catalog.  The message types are the client's own (006_Digikey/src/Web_References/PremierFarnell/PremierFarnell.cs).
+// catalog.  The message types are the client's own (CIP/PremierFarnell/PremierFarnell.cs).
 using System.Collections.Generic;
 using System.IO;
 using System.Web.Services;

@@ -1,7 +1,7 @@
 namespace com.digikey.services {
     using System.Web.Services.Protocols;
 
-    // The types that the proxies SearchService (Search.cs) and SearchServiceWse (mux.cs) name.  They only pass
+    // The types that the proxies SearchService (SearchService.cs) and SearchServiceWse (SearchServiceWse.cs) name.  They only pass
     // them on; SYDALIX.CIP.DistributorSearch.DigiKey holds the same service's types with their members.
 
     public class SecuritySoapHeader : SoapHeader { }
