@@ -12,7 +12,7 @@ namespace CIP.Tests
 
         private static int Install()
         {
-            string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../007_DatabaseInstallUtility/bin"));
+            string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../DatabaseInstallUtility/bin"));
             ProcessStartInfo info = new ProcessStartInfo("mono", "DatabaseInstallUtility.exe /server:127.0.0.1 /database:" + Database + " /username:cip /password:cip");
             info.WorkingDirectory = bin;
             info.UseShellExecute = false;
