@@ -3,7 +3,7 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey {
     using System.Web.Services.Protocols;
     using System.Xml.Serialization;
 
-    // The data types of DigiKey's search service (SearchService in Reference.cs), with the members that
+    // The data types of DigiKey's search service (SearchService in SearchService.cs), with the members that
     // DigiKeySearch, DigiKeyResultsHelper and the service use.  XML namespace http://services.digikey.com/SearchWS.
 
     [XmlType(Namespace="http://services.digikey.com/SearchWS")]

@@ -59,7 +59,7 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
         private string _imageField;
         private string site = DEFAULT_SITE;
         private string language = DEFAULT_LANGUAGE;
-        private string currecny = DEFAULT_CURRENCY;
+        private string currency = DEFAULT_CURRENCY;
         #endregion
 
         #region Class methods
@@ -268,16 +268,16 @@ namespace SYDALIX.CIP.DistributorSearch.DigiKey
         [XmlIgnore]
         public string Currency
         {
-            get { return currecny; }
+            get { return currency; }
             set
             {
                 if (string.IsNullOrEmpty(value))
                 {
-                    currecny = DigiKeyConfiguration.DEFAULT_CURRENCY;
+                    currency = DigiKeyConfiguration.DEFAULT_CURRENCY;
                 }
                 else
                 {
-                    currecny = value;
+                    currency = value;
                 }
             }
         }

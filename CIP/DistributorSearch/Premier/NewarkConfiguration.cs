@@ -38,7 +38,7 @@ namespace SYDALIX.CIP.DistributorSearch.Premier
         private string locale = DEFAULT_LOCALE;
         private string searchServiceUrl = DEFAULT_URL;
         private string imageUrl = DEFAULT_IMAGE_URL;
-        private string currecny = DEFAULT_CURRENCY;
+        private string currency = DEFAULT_CURRENCY;
         private string brand = DEFAULT_BRAND;
         private string brandLogo = DEFAULT_BRAND_LOGO;
 
@@ -683,16 +683,16 @@ namespace SYDALIX.CIP.DistributorSearch.Premier
 
         public string Currency
         {
-            get { return currecny; }
+            get { return currency; }
             set
             {
                 if (String.IsNullOrEmpty(value))
                 {
-                    currecny = DEFAULT_CURRENCY;
+                    currency = DEFAULT_CURRENCY;
                 }
                 else
                 {
-                    currecny = value;
+                    currency = value;
                 }
 
             }
